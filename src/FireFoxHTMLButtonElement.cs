@@ -1,0 +1,11 @@
+using MellaTor.IdVaultCore.DOMHTML.IMellaTorHTML;
+
+internal class FireFoxHTMLButtonElement : FireFoxHTMLElement, IMellaTorHTMLButtonElement
+{
+	/// <summary>
+	/// Button interface pointer is cast to the base element type.
+	/// </summary>
+	public unsafe FireFoxHTMLButtonElement(nsIDOMHTMLButtonElement* pHTMLElemen) : base((nsIDOMHTMLElement*)pHTMLElemen)
+	{
+	}
+}
