@@ -17,7 +17,7 @@ unsafe class MarshalUtils
 			// Value must not be null. The buffer is freed as soon as SetStringData returns.
 			nativeChars = (char*)Marshal.StringToHGlobalUni(value).ToPointer();
 			// Length counts UTF-16 code units, so a surrogate pair counts as two.
-			NativeMethods.SetStringData((nsAString*)nsStr, nativeChars, (uint)value.Length);
+			Module1.NS_StringSetData((nsAString*)nsStr, nativeChars, (uint)value.Length);
 		}
 		finally
 		{
@@ -32,12 +32,12 @@ unsafe class MarshalUtils
 		char* nativeChars = null;
 		try
 		{
-			nsString_external* memory = (nsString_external*)NativeMethods.@new(12u);
+			nsString_external* memory = (nsString_external*)Module1.Allocate(12u);
 			bool constructed = false;
 			try
 			{
 				if (memory != null)
-					nsStr = NativeMethods.InitString(memory);
+					nsStr = Module1.InitString(memory);
 				else
 					nsStr = null;
 				constructed = true;
@@ -47,18 +47,18 @@ unsafe class MarshalUtils
 				// If InitString throws, constructed stays false and the raw allocation is deleted
 				// here.
 				if (!constructed)
-					NativeMethods.delete(memory);
+					Module1.delete(memory);
 			}
 
 			nativeChars = (char*)Marshal.StringToHGlobalUni(value).ToPointer();
-			NativeMethods.SetStringData((nsAString*)nsStr, nativeChars, (uint)value.Length);
+			Module1.NS_StringSetData((nsAString*)nsStr, nativeChars, (uint)value.Length);
 		}
 		finally
 		{
 			if (nativeChars != null)
 				Marshal.FreeHGlobal(new IntPtr(nativeChars));
 		}
-		// The string was allocated with NativeMethods.@new, so the caller must release it.
+		// The string was allocated with Module1.Allocate, so the caller must release it.
 		return nsStr;
 	}
 
@@ -69,7 +69,7 @@ unsafe class MarshalUtils
 		{
 			// Converted with the system ANSI code page.
 			nativeChars = (sbyte*)Marshal.StringToHGlobalAnsi(value).ToPointer();
-			NativeMethods.AssignString(stlStr, nativeChars, (uint)value.Length);
+			Module1.AssignString(stlStr, nativeChars, (uint)value.Length);
 		}
 		finally
 		{

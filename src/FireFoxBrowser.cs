@@ -12,6 +12,7 @@ using System.Windows.Forms;
 
 using MellaTor.CommonDotNET.Encryption;
 using MellaTor.IdVaultCore;
+using IPC = MellaTor.IdVaultCore.IPC;
 using MellaTor.IdVaultCore.Browser;
 using MellaTor.IdVaultCore.DOMHTML.IMellaTorHTML;
 using MellaTor.IdVaultCore.Utils;
@@ -352,6 +353,20 @@ public partial class FireFoxBrowser : IMellaTorBrowser
     {
         System.Diagnostics.Debug.WriteLine("FirfoxBrowser::Close : Calling Close with nsIAppStartup::eForceQuit");
         Close((uint)nsIAppStartup.nsIAppStartupFlags.eForceQuit);
+    }
+
+    /// <summary>
+    /// Asks Firefox's app-startup service to quit with the given nsIAppStartup mode.
+    /// </summary>
+    private unsafe void Close(uint quitMode)
+    {
+        nsIServiceManager* serviceManager = null;
+        nsIAppStartup* appStartup = null;
+        if (XPCOM.NS_GetServiceManager(&serviceManager) == 0 &&
+            serviceManager->GetServiceByContractID("@mozilla.org/toolkit/app-startup;1", (void**)&appStartup) == 0)
+        {
+            appStartup->Quit(quitMode);
+        }
     }
 
     public virtual void SetBrowserProperty(string property, object value)
@@ -747,6 +762,39 @@ class IPCProxy : IPC.IPCProxyBase
         m_ipcProxyLock = new Object();
         m_authObjProxyLock = new Object();
         EnableTcpSocketTesting = true;
+    }
+
+    /// <summary>
+    /// Sends through an inspector that carries the session id of the glue's authentication.
+    /// </summary>
+    private unsafe IPCProxy()
+    {
+        using (new Lock(m_authObjProxyLock))
+        {
+            IPC.IPCAuthenticationPacket authenticationPacket = Module1.GetAuthHandle((GlueCounter*)((byte*)m_ffGlue + 100)).AuthenticationPacket;
+            Inspector = new XPCOMMessageInspector(authenticationPacket.SessionId);
+        }
+    }
+
+    #endregion
+
+    #region Static Methods
+
+    /// <summary>
+    /// One proxy per process, made for the first glue that asks.
+    /// </summary>
+    public static unsafe IPCProxy IPCProxyInstance(FireFoxGlue* ffGlue)
+    {
+        using (new Lock(m_ipcProxyLock))
+        {
+            if (m_ipcProxy == null)
+            {
+                m_ffGlue = ffGlue;
+                m_ipcProxy = new IPCProxy();
+            }
+
+            return m_ipcProxy;
+        }
     }
 
     #endregion

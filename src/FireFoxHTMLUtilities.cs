@@ -129,6 +129,35 @@ using MellaTor.IdVaultCore;
 		public HTMLMappedElement()
 		{
 		}
+
+		/// <summary>
+		/// The wrapper for an element by its tag; FireFoxHTMLElement for other tags, null for null.
+		/// </summary>
+		public static unsafe IMellaTorHTML.IMellaTorHTMLElement GetMappedHTMLElement(nsIDOMHTMLElement* element)
+		{
+			if (element == null)
+				return null;
+
+			string tagName;
+			((nsIDOMElement*)element)->GetTagName(out tagName);
+			switch (tagName.ToUpperInvariant())
+			{
+				case "A":
+					return new FireFoxHTMLAnchorElement(element);
+				case "BUTTON":
+					return new FireFoxHTMLButtonElement((nsIDOMHTMLButtonElement*)element);
+				case "FORM":
+					return new FireFoxHTMLFormElement((nsIDOMHTMLFormElement*)element);
+				case "IMG":
+					return new FireFoxHTMLImgElement((nsIDOMHTMLImageElement*)element);
+				case "INPUT":
+					return new FireFoxHTMLInputElement((nsIDOMHTMLInputElement*)element);
+				case "SELECT":
+					return new FireFoxHTMLSelectElement((nsIDOMHTMLSelectElement*)element);
+				default:
+					return new FireFoxHTMLElement(element);
+			}
+		}
 	};
 
 
@@ -137,6 +166,18 @@ using MellaTor.IdVaultCore;
 	{
 		private List<object> m_elementList;
 		private nsIDOMHTMLCollection* m_nsHTMLCollection;
+
+		/// <summary>
+		/// The list holds the mapped elements the collection has now.
+		/// </summary>
+		public FireFoxHTMLElementCollection(nsIDOMHTMLCollection* nsHTMLCollection)
+		{
+			m_nsHTMLCollection = nsHTMLCollection;
+			m_elementList = new List<object>();
+			FireFoxHTMLElementEnumerator elements = new FireFoxHTMLElementEnumerator(nsHTMLCollection);
+			while (elements.MoveNext())
+				m_elementList.Add(elements.Current);
+		}
 
 		public override System.Collections.IEnumerator GetEnumerator()
 		{
@@ -258,6 +299,12 @@ using MellaTor.IdVaultCore;
 
 		public override int OffsetLeft
 		{
+			get
+			{
+				int offsetLeft = 0;
+				((nsIDOMNSHTMLElement*)m_HTMLElementExt)->GetOffsetLeft(&offsetLeft);
+				return offsetLeft;
+			}
 			set
 			{
 				throw new NotImplementedException("NotImplementedException: OffsetLeft");
@@ -330,6 +377,12 @@ using MellaTor.IdVaultCore;
 
 		public override int OffsetTop
 		{
+			get
+			{
+				int offsetTop = 0;
+				((nsIDOMNSHTMLElement*)m_HTMLElementExt)->GetOffsetTop(&offsetTop);
+				return offsetTop;
+			}
 			set
 			{
 				throw new NotImplementedException("NotImplementedException: OffsetTop");

@@ -9,6 +9,7 @@ using MellaTor.IdVaultCore.DOMHTML.IMellaTorHTML;
 using MellaTor.IdVaultCore.PersonalInfoManager;
 using MellaTor.Utilities;
 using MellaTor.IdVaultCore.IPC;
+using StringBuffer = std.StringBuffer;
 
 
 
@@ -62,13 +63,13 @@ internal partial class Module1
         /// Assigns through the holder's own assignment routine rather than by copying the raw
         /// pointer.
         /// </summary>
-        internal static unsafe SmartPtrHolder* AssignSmartPtrHolder(SmartPtrHolder* e, SmartPtrHolder* rhs) { col((nsCOMPtr_base*)e, (nsISupports*)(*(int*)(rhs)));return e;}
+        internal static unsafe SmartPtrHolder* AssignSmartPtrHolder(SmartPtrHolder* e, SmartPtrHolder* rhs) { AssignComPtr((nsCOMPtr_base*)e, (nsISupports*)(*(int*)(rhs)));return e;}
         /// <summary>
         /// Returns the raw stored pointer with no reference count change; the holder keeps
         /// ownership.
         /// </summary>
         internal static unsafe nsIDOMElement* GetSmartPtrValue(SmartPtrHolder* e) { return (nsIDOMElement*)(*(int*)(e));}
-        internal static unsafe SmartPtrOther* AssignSmartPtrOther(SmartPtrOther* e, SmartPtrOther* rhs) { col((nsCOMPtr_base*)e, (nsISupports*)(*(int*)(rhs)));return e;}
+        internal static unsafe SmartPtrOther* AssignSmartPtrOther(SmartPtrOther* e, SmartPtrOther* rhs) { AssignComPtr((nsCOMPtr_base*)e, (nsISupports*)(*(int*)(rhs)));return e;}
         internal static unsafe nsIDOMDocumentXBL* GetDocumentHolderXbl(DocumentHolder* e) { return (nsIDOMDocumentXBL*)(*(int*)(e));}
         internal static unsafe nsIDOMDocumentXBL* GetDocumentHolderXblAlt(DocumentHolder* e) { return (nsIDOMDocumentXBL*)(*(int*)(e));}
         /// <summary>
@@ -184,7 +185,7 @@ internal partial class Module1
                 *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);
                 // All three fields (first, last, end) are copied before _Right is zeroed. Only
                 // after that can _Right be destroyed without freeing the moved buffer.
-                cou((std._Container_base0*)e, (std._Container_base0*)_Right);
+                SwapContainers((std._Container_base0*)e, (std._Container_base0*)_Right);
                 *((int*)e) = ((int)*(int*)(_Right));
                 *((int*)((byte*)e + 4)) = *((int*)((byte*)_Right + 4));
                 *((int*)((byte*)e + 8)) = *((int*)((byte*)_Right + 8));
@@ -239,6 +240,33 @@ internal partial class Module1
         /// </summary>
         internal static unsafe uint GrowCapacity(PointerVector* e, uint _Count) {uint _Capacity = (uint)((*((int*)((byte*)e + 8)) - *(int*)(e)) >> 2);uint _Grow = _Capacity >> 1;uint _Newsize = (1073741823u - _Grow < _Capacity) ? 0u : (_Grow + _Capacity);if (_Newsize < _Count) {_Newsize = _Count;}return (_Newsize);}
         internal static unsafe void DeallocateElements(NativeStateF* e, nsIDOMXULElement** _Ptr, uint __unnamed001) { delete((void*)_Ptr); }
+        /// <summary>
+        /// Makes room for _Count more slots. When they do not fit, a buffer of GrowCapacity slots
+        /// takes the elements and the old buffer is freed.
+        /// </summary>
+        internal static unsafe void bzf(PointerVector* e, uint _Count) {
+            uint _Size = VectorSize(e);
+            if (VectorMaxSize(e) - _Count < _Size) {
+                throw new InvalidOperationException("vector<T> too long");
+            }
+            if (_Size + _Count <= VectorCapacity(e)) {
+                return;
+            }
+            uint _Capacity = GrowCapacity(e, _Size + _Count);
+            nsIDOMXULElement** _Ptr = AllocateElements((NativeStateF*)e, _Capacity);
+            CopyRange((nsIDOMXULElement**)*(int*)(e), (nsIDOMXULElement**)*((int*)((byte*)e + 4)), _Ptr);
+            FreeVector(e);
+            *((int*)e) = ((int)_Ptr); *((int*)((byte*)e + 4)) = ((int)_Ptr + (int)(_Size * 4u)); *((int*)((byte*)e + 8)) = ((int)_Ptr + (int)(_Capacity * 4u));
+        }
+        /// <summary>
+        /// Allocates _Count 4-byte slots; the second argument only names the element type.
+        /// </summary>
+        internal static unsafe nsIDOMXULElement** caz(uint _Count, int __unnamed001) {
+            if (1073741823u < _Count) {
+                throw new OutOfMemoryException();
+            }
+            return (nsIDOMXULElement**)Allocate(_Count * 4u);
+        }
         internal static unsafe VectorIteratorConst* InitConstIterator(VectorIteratorConst* e, nsIDOMXULElement** _Parg, std._Container_base0* _Pvector) { *((int*)e) = ((int)_Parg); return (e);}
         internal static unsafe void NoopConstIterator(VectorIteratorConst* e, VectorIteratorConst* p) { return; }
         internal static unsafe nsIDOMXULElement** AllocateElements(NativeStateF* e, uint _Count) { return caz(_Count, 0); }
@@ -333,14 +361,31 @@ internal partial class Module1
         /// </summary>
         internal static unsafe Log* InitLog(Log* e) { *((int*)e) = ((int)0); cbq(e); return e;}
         /// <summary>
+        /// Opens the component's log file for appending. The handle stays 0 when it cannot be
+        /// opened.
+        /// </summary>
+        internal static unsafe void cbq(Log* e) {
+            IntPtr _Filename = Marshal.StringToHGlobalAnsi("IdVault.XPCOM.log");
+            IntPtr _Mode = Marshal.StringToHGlobalAnsi("a");
+            try {
+                _iobuf* fil = null;
+                if (fopen_s(&fil, (sbyte*)_Filename, (sbyte*)_Mode) == 0) {
+                    *((int*)e) = ((int)fil);
+                }
+            } finally {
+                Marshal.FreeHGlobal(_Filename);
+                Marshal.FreeHGlobal(_Mode);
+            }
+        }
+        /// <summary>
         /// The handle is zeroed after fclose, so a second close, or a later write, sees no open
         /// file.
         /// </summary>
-        internal static unsafe void CloseLog(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose(fil);*((int*)e) = ((int)0);}}
+        internal static unsafe void CloseLog(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = ((int)0);}}
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool WriteLog(Log* e, sbyte* contents) { uint fil = unchecked((uint)(*(int*)(e)));if (fil == 0u) {return 0 != 0;}fputs(contents, fil);fflush(*(int*)(e));return true;}
+        internal static unsafe bool WriteLog(Log* e, sbyte* contents) { uint fil = unchecked((uint)(*(int*)(e)));if (fil == 0u) {return 0 != 0;}fputs(contents, (_iobuf*)fil);fflush((_iobuf*)*(int*)(e));return true;}
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool CloseLogChecked(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose(fil);*((int*)e) = ((int)0);}return true;}
+        internal static unsafe bool CloseLogChecked(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = ((int)0);}return true;}
         internal static unsafe nsIModule* IdentityModule(nsIModule* e) { return (e); }
         internal static unsafe sbyte* ToNewCString(nsACString* aStr) { return NS_CStringCloneData(aStr); }
         internal static unsafe void ReleaseEnumeratorHolder(EnumeratorHolder* e) { coe((nsCOMPtr_base*)e); }
@@ -361,7 +406,7 @@ internal partial class Module1
         /// <summary>
         /// The counter object sits at byte offset 100 inside the glue object.
         /// </summary>
-        internal static unsafe void ResetGlueCounter(FireFoxGlue* e) { cfk((GlueCounter*)((byte*)e + 100), null); }
+        internal static unsafe void ResetGlueCounter(FireFoxGlue* e) { SetAuthHandle((GlueCounter*)((byte*)e + 100), null); }
         internal static unsafe void ReleaseHolderTf(ComPointerWrapper* e) { coe((nsCOMPtr_base*)e); }
         internal static unsafe void ReleaseHolderTg(CompPtrWrapper* e) { coe((nsCOMPtr_base*)e); }
         /// <summary>
@@ -370,6 +415,20 @@ internal partial class Module1
         /// </summary>
         internal static unsafe uint IncrementGlueRef(FireFoxGlue* e) {*((int*)((byte*)e + 4)) += 1;return (uint)*((int*)((byte*)e + 4));}
         internal static void WriteDebugMessage(string debugMsg) {Debug.WriteLine(debugMsg);}
+        /// <summary>
+        /// Creates the glue as Firefox's component factory does: zeroed native memory with one
+        /// reference, an empty element handle at offset 88, and at offset 100 the authentication
+        /// for the browser window.
+        /// </summary>
+        internal static unsafe FireFoxGlue* CreateFireFoxGlue(int browserHandle)
+        {
+            FireFoxGlue* e = (FireFoxGlue*)Marshal.AllocHGlobal(sizeof(FireFoxGlue)).ToPointer();
+            for (int i = 0; i < sizeof(FireFoxGlue); i++) { *((byte*)e + i) = 0; }
+            IncrementGlueRef(e);
+            AllocEmptyElementHandle((ElementHandle*)((byte*)e + 88));
+            SetAuthHandle(AllocEmptyAuthHandle((GlueCounter*)((byte*)e + 100)), new IPCAuthentication(browserHandle));
+            return e;
+        }
         internal static unsafe IMellaTorFirefoxGlue* IdentityGlueInterface(IMellaTorFirefoxGlue* e) { return e; }
         /// <summary>
         /// The out value is cleared first, so it reads 0 if the availability query throws. The
@@ -437,5 +496,54 @@ internal partial class Module1
             bcu(e, _Right, 0u, uint.MaxValue);
             return e;
         }
-        internal static unsafe EventTargetHolder* InitEventTargetHolder(EventTargetHolder* e, nsIDOMEventTarget* rhs) { col((nsCOMPtr_base*)e, (nsISupports*)rhs); return e; }
+        /// <summary>
+        /// Assigns _Count characters of _Right from _Roff on, or all that remain when fewer do.
+        /// </summary>
+        internal static unsafe StringBuffer* bcu(StringBuffer* e, StringBuffer* _Right, uint _Roff, uint _Count)
+        {
+            uint _Size = (uint)*((int*)((byte*)_Right + 16));
+            if (_Size < _Roff)
+            {
+                throw new ArgumentOutOfRangeException("_Roff", "invalid string position");
+            }
+            uint _Num = _Size - _Roff;
+            if (_Count < _Num)
+            {
+                _Num = _Count;
+            }
+            return AssignString(e, GetStringData(_Right) + _Roff, _Num);
+        }
+        /// <summary>
+        /// Assigns _Count characters from _Ptr, which may point into this string. A capacity
+        /// below _Count gets a new buffer, and the old one is freed after the copy.
+        /// </summary>
+        internal static unsafe StringBuffer* AssignString(StringBuffer* e, sbyte* _Ptr, uint _Count)
+        {
+            uint _Res = (uint)*((int*)((byte*)e + 20));
+            if (_Res < _Count)
+            {
+                uint _Newres = _Count | 15u;
+                sbyte* _Newptr = (sbyte*)Allocate(_Newres + 1u);
+                memmove((void*)_Newptr, (void*)_Ptr, _Count);
+                if (16u <= _Res)
+                {
+                    delete((void*)*(int*)(e));
+                }
+                *((int*)e) = ((int)_Newptr);
+                *((int*)((byte*)e + 20)) = ((int)_Newres);
+            }
+            else
+            {
+                memmove((void*)GetStringData(e), (void*)_Ptr, _Count);
+            }
+            *((int*)((byte*)e + 16)) = ((int)_Count);
+            GetStringData(e)[_Count] = 0;
+            return e;
+        }
+        /// <summary>
+        /// The characters sit in the 16-byte buffer while the capacity is below 16, and behind
+        /// the pointer at offset 0 after that.
+        /// </summary>
+        internal static unsafe sbyte* GetStringData(StringBuffer* e) { return (*((int*)((byte*)e + 20)) < 16) ? (sbyte*)e : (sbyte*)*(int*)(e); }
+        internal static unsafe EventTargetHolder* InitEventTargetHolder(EventTargetHolder* e, nsIDOMEventTarget* rhs) { AssignComPtr((nsCOMPtr_base*)e, (nsISupports*)rhs); return e; }
     }

@@ -5,8 +5,8 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
-using IMellaTorHTMLElement = MellaTor.AllaRiaCore.DOMHTML.IMellaTorHTML.IMellaTorHTMLElement;
-using Utilitites = MellaTor.AllaRiaCore.Browser.Utilitites;
+using IMellaTorHTMLElement = MellaTor.IdVaultCore.DOMHTML.IMellaTorHTML.IMellaTorHTMLElement;
+using Utilitites = MellaTor.IdVaultCore.Browser.Utilitites;
 
 internal partial class Module1
 {
@@ -633,6 +633,42 @@ internal partial class Module1
 			result = _Count;
 		}
 		return result;
+	}
+
+	/// <summary>
+	/// Makes room for _Count more listeners. When they do not fit, a buffer of GetGrowthCapacity
+	/// slots takes the listeners and the old buffer is freed.
+	/// </summary>
+	internal static unsafe void cfv(std.ListenerVector *self, uint _Count)
+	{
+		uint size = GetVectorSize(self);
+		if (GetVectorMaxSize(self) - _Count < size)
+		{
+			throw new InvalidOperationException("vector<T> too long");
+		}
+		if (size + _Count <= GetVectorCount(self))
+		{
+			return;
+		}
+		uint capacity = GetGrowthCapacity(self, size + _Count);
+		IDOMEventListener **buffer = AllocateListeners((std.PointerSwapper *)self, capacity);
+		CopyListenerRange((IDOMEventListener **)*(int *)self, (IDOMEventListener **)*(int *)((byte *)self + 4), buffer);
+		ReleaseVector(self);
+		*(int *)self = (int)buffer;
+		*(int *)((byte *)self + 4) = (int)buffer + (int)(size * 4U);
+		*(int *)((byte *)self + 8) = (int)buffer + (int)(capacity * 4U);
+	}
+
+	/// <summary>
+	/// Allocates _Count 4-byte listener slots; the second argument only names the element type.
+	/// </summary>
+	internal static unsafe IDOMEventListener **cgz(uint _Count, IDOMEventListener **unused)
+	{
+		if (1073741823U < _Count)
+		{
+			throw new OutOfMemoryException();
+		}
+		return (IDOMEventListener **)Allocate(_Count * 4U);
 	}
 
 	internal static unsafe void DeallocateListeners(std.PointerSwapper *self, IDOMEventListener **_Ptr, uint count)
