@@ -52,7 +52,10 @@ using IMellaTorHTML = MellaTor.IdVaultCore.DOMHTML.IMellaTorHTML;
 
 		public static bool SearchFrameElementSelector(nsIDOMNode* nodeElement, string searchItem, string searchValue)
 		{
-			return SearchElementTagNameSelector(nodeElement, searchItem, "FRAME") || SearchElementTagNameSelector(nodeElement, searchItem, "IFRAME");
+			if (!IsElement(nodeElement))
+				return false;
+			string tagName = GetTagName(nodeElement);
+			return string.Equals(tagName, "FRAME", StringComparison.OrdinalIgnoreCase) || string.Equals(tagName, "IFRAME", StringComparison.OrdinalIgnoreCase);
 		}
 
 		public static bool SearchFormElementSelector(nsIDOMNode* nodeElement, string searchItem, string searchValue)

@@ -262,7 +262,7 @@ internal partial class Module1
         /// Allocates _Count 4-byte slots; the second argument only names the element type.
         /// </summary>
         internal static unsafe nsIDOMXULElement** caz(uint _Count, int __unnamed001) {
-            if (1073741823u < _Count) {
+            if (MaxAllocSize(null) < _Count) {
                 throw new OutOfMemoryException();
             }
             return (nsIDOMXULElement**)Allocate(_Count * 4u);

@@ -664,7 +664,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe IDOMEventListener **cgz(uint _Count, IDOMEventListener **unused)
 	{
-		if (1073741823U < _Count)
+		if (GetMaxAllocatorSize(null) < _Count)
 		{
 			throw new OutOfMemoryException();
 		}
