@@ -67,9 +67,13 @@ unsafe class MarshalUtils
 		sbyte* nativeChars = null;
 		try
 		{
-			// Converted with the system ANSI code page.
+			// Converted with the system ANSI code page, where a character may take two bytes, so
+			// the length is counted in bytes up to the terminator.
 			nativeChars = (sbyte*)Marshal.StringToHGlobalAnsi(value).ToPointer();
-			Module1.AssignString(stlStr, nativeChars, (uint)value.Length);
+			uint byteLength = 0;
+			while (nativeChars[byteLength] != 0)
+				byteLength++;
+			Module1.AssignString(stlStr, nativeChars, byteLength);
 		}
 		finally
 		{

@@ -40,7 +40,7 @@ public partial class FireFoxBrowser : IMellaTorBrowser
 
     /// <summary>
     /// Navigation starts unflagged, so IsNavigationCompleted returns false until
-    /// MediatorNavigationStart runs.
+    /// MediatorDocumentComplete runs.
     /// </summary>
     public FireFoxBrowser()
     {              
@@ -325,11 +325,11 @@ public partial class FireFoxBrowser : IMellaTorBrowser
     }
 
     /// <summary>
-    /// This reports whether navigation has started, which is the only state tracked here.
+    /// True once the document of the last navigation started has completed.
     /// </summary>
     public virtual bool IsNavigationCompleted()
     {
-        return m_navigationStarted;
+        return m_navigationCompleted;
     }
 
     public virtual bool IsHTMLDocumentElementLoaded()
@@ -384,10 +384,12 @@ public partial class FireFoxBrowser : IMellaTorBrowser
     public void MediatorNavigationStart()
     {
         m_navigationStarted = true;
+        m_navigationCompleted = false;
     }
 
     public void MediatorDocumentComplete()
     {
+        m_navigationCompleted = true;
         // The same args object is passed to both NavigationCompleted and
         // PostDocumentCompletedPollingDone, so both see Succeeded.
         PostDocumentCompletedPollingEventArgs navCompletedArgs = new PostDocumentCompletedPollingEventArgs(PostDocumentCompletedPollingEventArgs.NavigationSuccess.Succeeded);
@@ -412,21 +414,23 @@ public partial class FireFoxBrowser : IMellaTorBrowser
     {
         get
         {
-            return m_navigationStarted;
+            return m_navigationCompleted;
         }
     }
 
     /// <summary>
-    /// A document counts as loaded once it has at least one element named "html"; with no document
+    /// A document counts as loaded once its document element is an html element; with no document
     /// set it is false.
     /// </summary>
-    public bool MediatorIsHTMLDocumentElementLoaded
+    public unsafe bool MediatorIsHTMLDocumentElementLoaded
     {
         get
         {
             if (HTMLDocument != null)
             {
-                return (HTMLDocument.GetElementsByName("html").length > 0);
+                nsIDOMElement* documentElement = null;
+                ((FireFoxHTMLDocument)HTMLDocument).GetFireFoxExtDocumentObject()->GetDocumentElement(&documentElement);
+                return (documentElement != null && DOMUtilities.SearchElementTagNameSelector((nsIDOMNode*)documentElement, "tagname", "html"));
             }
 
             return false;
@@ -488,6 +492,7 @@ public partial class FireFoxBrowser : IMellaTorBrowser
     IMellaTorHTMLDocument m_htmlDocument;
 
     bool m_navigationStarted;
+    bool m_navigationCompleted;
     bool m_showWarningMessage;
 
     int m_hWnd;
@@ -649,10 +654,13 @@ class IPCAuthentication
                 salts.Add(sessionForm.Text + "SESSION_SALT_PLACEHOLDER");
 
                 DateTime m_bhoSessionDateTime = DateTime.Now;
-                // The session id is a SHA256-protected value of the current tick count, salted
-                // with the window title, so each packet built at a different moment yields a
-                // different id.
-                this.m_bhoIPCAuthenticationPacket.SessionId = TextProtector.GenerateEncryptedText(TextProtector.ProtectionAlgorithm.SHA256, salts, m_bhoSessionDateTime.Ticks.ToString());
+                // The session id is a SHA256-protected value of the current tick count and 32
+                // random bytes, salted with the window title, so the title and the time alone
+                // cannot reproduce it.
+                byte[] sessionSecret = new byte[32];
+                using (RandomNumberGenerator random = RandomNumberGenerator.Create())
+                    random.GetBytes(sessionSecret);
+                this.m_bhoIPCAuthenticationPacket.SessionId = TextProtector.GenerateEncryptedText(TextProtector.ProtectionAlgorithm.SHA256, salts, m_bhoSessionDateTime.Ticks.ToString() + Convert.ToBase64String(sessionSecret));
                 this.m_bhoIPCAuthenticationPacket.BrowserWindowHandle = m_browserHandle;
             }
 

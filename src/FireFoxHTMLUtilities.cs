@@ -322,9 +322,9 @@ using MellaTor.IdVaultCore;
 				// Overflow wraps here instead of throwing.
 				unchecked
 				{
-					// Starts at -1 and adds OffsetTop of the mapped element and each
-					// ParentElement. Offsets 10 and 20 give 29.
-					int top = -1;
+					// Adds OffsetTop of the mapped element and each ParentElement. Offsets 10
+					// and 20 give 30.
+					int top = 0;
 						IMellaTorHTML.IMellaTorHTMLElement parentElement = (IMellaTorHTML.IMellaTorHTMLElement)(HTMLMappedElement.GetMappedHTMLElement(m_HTMLElement));
 
 					while (parentElement != null)
@@ -354,8 +354,8 @@ using MellaTor.IdVaultCore;
 					return pCacheLeft;
 				unchecked
 				{
-					// Same sum as Top, using OffsetLeft. Offsets 5 and 15 give 19.
-					int left = -1;
+					// Same sum as Top, using OffsetLeft. Offsets 5 and 15 give 20.
+					int left = 0;
 						IMellaTorHTML.IMellaTorHTMLElement parentElement = (IMellaTorHTML.IMellaTorHTMLElement)(HTMLMappedElement.GetMappedHTMLElement(m_HTMLElement));
 
 					while (parentElement != null)
@@ -409,7 +409,7 @@ using MellaTor.IdVaultCore;
 					visable = "hidden";
 
 				SetStyle(m_visibleStyleName, visable);
-				SetStyle("opacity", "0");
+				SetStyle("opacity", value ? "1" : "0");
 			}
 		}
 

@@ -45,6 +45,7 @@ unsafe static class Program
 		Console.WriteLine("Navigation completed: " + browser.IsNavigationCompleted());
 		browser.HTMLDocument = new FireFoxHTMLDocument((nsIDOMHTMLDocument*)document);
 		browser.MediatorDocumentComplete();
+		Console.WriteLine("Navigation completed: " + browser.IsNavigationCompleted());
 		Console.WriteLine("HTML document element loaded: " + browser.IsHTMLDocumentElementLoaded());
 
 		Module1.PromptCreditCardFill(glue, (nsIDOMHTMLDocument*)document);

@@ -18,7 +18,16 @@ namespace FirefoxUtils
 {
 	public class FirefoxUtilManager :IDisposable
 	{
-		public static bool IsFireFoxRunning { get { return (FireFoxProcesses.Count > 0 ? true : false); }}
+		public static bool IsFireFoxRunning
+		{
+			get
+			{
+				// The processes are only counted, so each is disposed at once.
+				List<Process> processes = FireFoxProcesses;
+				processes.ForEach(process => process.Dispose());
+				return (processes.Count > 0 ? true : false);
+			}
+		}
 		public FirefoxUtilManager()
 		{
 		}
@@ -77,17 +86,20 @@ namespace FirefoxUtils
 			return sFiles;
 		}
 
+		/// <summary>
+		/// Closes every Firefox process; one that has exited meanwhile is passed over, and a
+		/// failure to close another is thrown once the rest have been closed.
+		/// </summary>
 		public void ShutDownFireFox()
 		{
-
-			try
+			Exception closeFailure = null;
+			foreach (Process process in FireFoxProcesses)
 			{
-				foreach (Process process in FireFoxProcesses)
+				// wait for 1/2 a second
+				if (process != null)
 				{
-					// wait for 1/2 a second
-					if (process != null)
+					try
 					{
-
 						// CloseMainWindow returns false when there is no main window, and then the
 						// process is killed.
 						if (!process.CloseMainWindow())
@@ -96,12 +108,23 @@ namespace FirefoxUtils
 						// Waits half a second after each process.
 						System.Threading.Thread.Sleep(500);
 					}
+					catch (InvalidOperationException)
+					{
+						// The process has already exited.
+					}
+					catch (Exception ex)
+					{
+						closeFailure = ex;
+					}
+					finally
+					{
+						process.Dispose();
+					}
 				}
 			}
-			catch (Exception ex)
-			{
 
-			}
+			if (closeFailure != null)
+				throw closeFailure;
 		}
 
 		

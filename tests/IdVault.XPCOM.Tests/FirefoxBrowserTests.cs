@@ -75,26 +75,29 @@ public class FirefoxBrowserTests
 	}
 
 	[Fact]
-	public void RunningFirefoxIsSeenAndShutDown()
+	public void RunningFirefoxIsSeenAndShutDownPastOneThatExitsMeanwhile()
 	{
 		string folder = NewFolder();
 		Directory.CreateDirectory(folder);
 		File.Copy("/bin/sleep", Path.Combine(folder, "firefox"));
 		Assert.False(FireFoxBrowser.IsFireFoxRunning);
-		Process firefox = Process.Start(Path.Combine(folder, "firefox"), "600");
+		// Started in pid order; the middle one exits while the first is being closed.
+		Process first = Process.Start(Path.Combine(folder, "firefox"), "600");
+		Process exiting = Process.Start(Path.Combine(folder, "firefox"), "0.3");
+		Process last = Process.Start(Path.Combine(folder, "firefox"), "600");
 		try
 		{
-			for (int i = 0; i < 50 && !FireFoxBrowser.IsFireFoxRunning; i++)
-				System.Threading.Thread.Sleep(100);
 			Assert.True(FireFoxBrowser.IsFireFoxRunning);
 			new FirefoxUtilManager().ShutDownFireFox();
-			Assert.True(firefox.WaitForExit(5000));
+			Assert.True(first.WaitForExit(5000));
+			Assert.True(last.WaitForExit(5000));
 			Assert.False(FireFoxBrowser.IsFireFoxRunning);
 		}
 		finally
 		{
-			if (!firefox.HasExited)
-				firefox.Kill();
+			foreach (Process firefox in new[] { first, exiting, last })
+				if (!firefox.HasExited)
+					firefox.Kill();
 			Directory.Delete(folder, true);
 		}
 	}
@@ -121,10 +124,11 @@ public class FirefoxBrowserTests
 
 		Assert.False(browser.IsNavigationCompleted());
 		browser.MediatorNavigationStart();
-		Assert.True(browser.IsNavigationCompleted());
+		Assert.False(browser.IsNavigationCompleted());
 		Assert.Empty(events);
 
 		browser.MediatorDocumentComplete();
+		Assert.True(browser.IsNavigationCompleted());
 		Assert.Equal(3, events.Count);
 		PostDocumentCompletedPollingEventArgs navigationCompleted = (PostDocumentCompletedPollingEventArgs)events[0];
 		Assert.Equal(PostDocumentCompletedPollingEventArgs.NavigationSuccess.Succeeded, navigationCompleted.Success);
@@ -133,5 +137,7 @@ public class FirefoxBrowserTests
 		Assert.Null(documentCompleted.Url);
 		Assert.True(documentCompleted.TopLevel);
 		Assert.Same(navigationCompleted, events[2]);
+		browser.MediatorNavigationStart();
+		Assert.False(browser.IsNavigationCompleted());
 	}
 }

@@ -11,7 +11,7 @@ public unsafe class HtmlDomTests
 		"<form id='login' name='login'>" +
 		"<input id='user' type='text' name='user'/>" +
 		"<input id='pass' type='PASSWORD' name='pass'/>" +
-		"<input id='go' type='submit' name='html'/>" +
+		"<input id='go' type='submit'/>" +
 		"</form>" +
 		"<a id='link' href='/help'>Help <b>now</b></a>" +
 		"<iframe id='frame' src='/ad'/><frame id='old'/>" +
@@ -71,11 +71,11 @@ public unsafe class HtmlDomTests
 	}
 
 	[Fact]
-	public void PositionSumsOffsetsUpTheParentsFromMinusOne()
+	public void PositionSumsOffsetsUpTheParents()
 	{
 		FireFoxHTMLElement inner = Element("inner");
-		Assert.Equal(29, inner.Top);
-		Assert.Equal(19, inner.Left);
+		Assert.Equal(30, inner.Top);
+		Assert.Equal(20, inner.Left);
 		Assert.Equal(10, inner.OffsetTop);
 		Assert.Equal(5, inner.OffsetLeft);
 	}
@@ -87,10 +87,10 @@ public unsafe class HtmlDomTests
 		inner.Top = 7;
 		Assert.Equal(7, inner.Top);
 		inner.Top = 0;
-		Assert.Equal(29, inner.Top);
+		Assert.Equal(30, inner.Top);
 		inner.Left = -4;
-		Assert.Equal(19, inner.Left);
-		Assert.Equal(-1, Element("user").Top);
+		Assert.Equal(20, inner.Left);
+		Assert.Equal(0, Element("user").Top);
 		Assert.Throws<NotImplementedException>(() => inner.OffsetTop = 1);
 	}
 
@@ -101,9 +101,10 @@ public unsafe class HtmlDomTests
 		Assert.False(user.Visible);
 		user.Visible = true;
 		Assert.True(user.Visible);
-		Assert.Equal("0", user.GetStyle("opacity"));
+		Assert.Equal("1", user.GetStyle("opacity"));
 		user.Visible = false;
 		Assert.Equal("hidden", user.GetStyle("visibility"));
+		Assert.Equal("0", user.GetStyle("opacity"));
 		Assert.False(user.Visible);
 	}
 
@@ -247,13 +248,13 @@ public unsafe class HtmlDomTests
 	}
 
 	[Fact]
-	public void BrowserSeesTheDocumentLoadedOnceAnElementIsNamedHtml()
+	public void BrowserSeesTheDocumentLoadedOnceItsElementIsHtml()
 	{
 		FireFoxBrowser browser = new FireFoxBrowser(m_page.WebNavigation);
 		Assert.False(browser.IsHTMLDocumentElementLoaded());
 		browser.HTMLDocument = Document;
 		Assert.True(browser.IsHTMLDocumentElementLoaded());
-		browser.HTMLDocument = new FireFoxHTMLDocument(DocumentOf(new GeckoPage("http://a/", "<html><p name='body'/></html>")));
+		browser.HTMLDocument = new FireFoxHTMLDocument(DocumentOf(new GeckoPage("http://a/", "<body name='html'><p/></body>")));
 		Assert.False(browser.IsHTMLDocumentElementLoaded());
 	}
 }
