@@ -4,14 +4,15 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// Native-layout wrapper over an nsCOMPtr; Release hands the pointer to Module1.coe for cleanup.
+/// Native-layout wrapper over an nsCOMPtr; Release hands the pointer to Module1.ReleaseComPtr for
+/// cleanup.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct CompPtrWrapper
 {
 	public unsafe static void Release(CompPtrWrapper* e)
 	{
-		Module1.coe((nsCOMPtr_base*)e);
+		Module1.ReleaseComPtr((nsCOMPtr_base*)e);
 	}
 }
 

@@ -50,11 +50,11 @@ internal partial class Module1
         internal static unsafe nsGetServiceByContractID* do_GetService(nsGetServiceByContractID* e, sbyte* aContractID) { *((int*)e) = ((int)aContractID); return e;}
         internal static unsafe FireFoxGlobalUtilities* ReturnGlobalUtilities(FireFoxGlobalUtilities* e) { return e;}
         internal static unsafe void ReleaseGlobalUtilities(FireFoxGlobalUtilities* e) { return;}
-        internal static unsafe void ReleaseDocumentHolder(DocumentHolder* e) { coe((nsCOMPtr_base*)e);}
-        internal static unsafe void ReleaseNodeListHolder(NodeListHolder* e) { coe((nsCOMPtr_base*)e);}
-        internal static unsafe void ReleaseIdVaultHolder(IdVaultHolder* e) { coe((nsCOMPtr_base*)e);}
-        internal static unsafe void ReleasePrefServiceHolder(PrefServiceHolder* e) { coe((nsCOMPtr_base*)e);}
-        internal static unsafe void ReleasePrefBranchHolder(PrefBranchHolder* e) { coe((nsCOMPtr_base*)e);}
+        internal static unsafe void ReleaseDocumentHolder(DocumentHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e);}
+        internal static unsafe void ReleaseNodeListHolder(NodeListHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e);}
+        internal static unsafe void ReleaseIdVaultHolder(IdVaultHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e);}
+        internal static unsafe void ReleasePrefServiceHolder(PrefServiceHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e);}
+        internal static unsafe void ReleasePrefBranchHolder(PrefBranchHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e);}
         /// <summary>
         /// Clearing to 0 makes the holder empty without releasing anything it pointed to.
         /// </summary>
@@ -86,7 +86,7 @@ internal partial class Module1
         /// All three fields are zeroed after the free, so calling this again on the same vector
         /// does nothing.
         /// </summary>
-        internal static unsafe void ClearVector(PointerVector* e) { if (*(int*)(e) != 0) {coq((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
+        internal static unsafe void ClearVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
         internal static unsafe VectorIterator* GetVectorBegin(PointerVector* e, VectorIterator* p) { *((int*)p) = ((int)*(int*)(e)); return p;}
         internal static unsafe VectorIterator* GetVectorEnd(PointerVector* e, VectorIterator* p) { *((int*)p) = *((int*)((byte*)e + 4)); return p;}
         /// <summary>
@@ -106,7 +106,7 @@ internal partial class Module1
                 // The vector is full when last equals the end of capacity (offset 8), so room for
                 // one more slot is requested before writing.
                 if ((int)_Oldlast == *((int*)((byte*)e + 8))) {
-                    bzf(e, 1u);
+                    ReserveVector(e, 1u);
                 }
                 // The source is found again from the saved index against the current first
                 // pointer, because the first pointer may have changed during growth.
@@ -134,7 +134,7 @@ internal partial class Module1
                 // This branch handles a value from outside the vector, so _Val stays valid even if
                 // the buffer moves during growth.
                 if ((int)_Oldlast == *((int*)((byte*)e + 8))) {
-                    bzf(e, 1u);
+                    ReserveVector(e, 1u);
                 }
                 void* _Ptr2 = (void*)*((int*)((byte*)e + 4));
                 nsIDOMXULElement** _Last2 = (nsIDOMXULElement**)_Ptr2;
@@ -179,7 +179,7 @@ internal partial class Module1
                 // Any buffer this vector already holds is released before it is overwritten, so it
                 // is not lost.
                 if (*(int*)(e) != 0) {
-                    coq((std._Container_base0*)e);
+                    OrphanAllIterators((std._Container_base0*)e);
                     delete((void*)*(int*)(e));
                 }
                 *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);
@@ -197,7 +197,7 @@ internal partial class Module1
         /// <summary>
         /// Same effect as ClearVector. It is safe to repeat because the fields end up null.
         /// </summary>
-        internal static unsafe void FreeVector(PointerVector* e) { if (*(int*)(e) != 0) {coq((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
+        internal static unsafe void FreeVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
         internal static unsafe void NoopVectorHelper(PointerVector* e, nsIDOMXULElement** p, nsIDOMXULElement** r) { return;}
         internal static unsafe VectorBase* InitVectorBase(VectorBase* e, NativeStateF* _Al) { *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0); return e;}
         internal static unsafe void NoopVectorBase(VectorBase* e) { return;}
@@ -216,7 +216,7 @@ internal partial class Module1
         internal static unsafe IMellaTorJSUtilities* GetIdVaultHolderAlt(IdVaultHolder* e) { return ((IMellaTorJSUtilities*)(*(int*)(e))); }
         internal static unsafe nsIPrefService* GetPrefServiceAlt(PrefServiceHolder* e) { return ((nsIPrefService*)(*(int*)(e))); }
         internal static unsafe nsIPrefBranch* GetPrefBranchAlt(PrefBranchHolder* e) { return ((nsIPrefBranch*)(*(int*)(e))); }
-        internal static unsafe void PushBackVectorCopy(PointerVector* e, nsIDOMXULElement** _Val) {uint _Oldlast = (uint)*((int*)((byte*)e + 4));if (((uint)_Val < _Oldlast) && ((uint)*(int*)(e) <= (uint)_Val)) {int _Idx = ((int)_Val - *(int*)(e)) >> 2;if ((int)_Oldlast == *((int*)((byte*)e + 8))) {bzf(e, 1u);}nsIDOMXULElement** _Src = (nsIDOMXULElement**)(_Idx * 4 + *(int*)(e));nsIDOMXULElement** _Ptr = (nsIDOMXULElement**)*((int*)((byte*)e + 4));nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = *((int*)_Src);}ok = true;} finally { if (!ok) {delete((void*)_Last, (void*)_Ptr);}}*((int*)((byte*)e + 4)) += 4;} else {if ((int)_Oldlast == *((int*)((byte*)e + 8))) {bzf(e, 1u);}nsIDOMXULElement** _Ptr2 = (nsIDOMXULElement**)*((int*)((byte*)e + 4));nsIDOMXULElement** _Last2 = _Ptr2;bool ok = false;try {if (_Ptr2 != null) {*((int*)_Ptr2) = *((int*)_Val);}ok = true;} finally { if (!ok) {delete((void*)_Last2, (void*)_Ptr2);}}*((int*)((byte*)e + 4)) += 4;}}
+        internal static unsafe void PushBackVectorCopy(PointerVector* e, nsIDOMXULElement** _Val) {uint _Oldlast = (uint)*((int*)((byte*)e + 4));if (((uint)_Val < _Oldlast) && ((uint)*(int*)(e) <= (uint)_Val)) {int _Idx = ((int)_Val - *(int*)(e)) >> 2;if ((int)_Oldlast == *((int*)((byte*)e + 8))) {ReserveVector(e, 1u);}nsIDOMXULElement** _Src = (nsIDOMXULElement**)(_Idx * 4 + *(int*)(e));nsIDOMXULElement** _Ptr = (nsIDOMXULElement**)*((int*)((byte*)e + 4));nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = *((int*)_Src);}ok = true;} finally { if (!ok) {delete((void*)_Last, (void*)_Ptr);}}*((int*)((byte*)e + 4)) += 4;} else {if ((int)_Oldlast == *((int*)((byte*)e + 8))) {ReserveVector(e, 1u);}nsIDOMXULElement** _Ptr2 = (nsIDOMXULElement**)*((int*)((byte*)e + 4));nsIDOMXULElement** _Last2 = _Ptr2;bool ok = false;try {if (_Ptr2 != null) {*((int*)_Ptr2) = *((int*)_Val);}ok = true;} finally { if (!ok) {delete((void*)_Last2, (void*)_Ptr2);}}*((int*)((byte*)e + 4)) += 4;}}
         /// <summary>
         /// Capacity counts 4-byte slots from first to end. For example, first = 0x2000 and end =
         /// 0x2028 give 10.
@@ -244,7 +244,7 @@ internal partial class Module1
         /// Makes room for _Count more slots. When they do not fit, a buffer of GrowCapacity slots
         /// takes the elements and the old buffer is freed.
         /// </summary>
-        internal static unsafe void bzf(PointerVector* e, uint _Count) {
+        internal static unsafe void ReserveVector(PointerVector* e, uint _Count) {
             uint _Size = VectorSize(e);
             if (VectorMaxSize(e) - _Count < _Size) {
                 throw new InvalidOperationException("vector<T> too long");
@@ -261,7 +261,7 @@ internal partial class Module1
         /// <summary>
         /// Allocates _Count 4-byte slots; the second argument only names the element type.
         /// </summary>
-        internal static unsafe nsIDOMXULElement** caz(uint _Count, int __unnamed001) {
+        internal static unsafe nsIDOMXULElement** AllocateElementArray(uint _Count, int __unnamed001) {
             if (MaxAllocSize(null) < _Count) {
                 throw new OutOfMemoryException();
             }
@@ -269,7 +269,7 @@ internal partial class Module1
         }
         internal static unsafe VectorIteratorConst* InitConstIterator(VectorIteratorConst* e, nsIDOMXULElement** _Parg, std._Container_base0* _Pvector) { *((int*)e) = ((int)_Parg); return (e);}
         internal static unsafe void NoopConstIterator(VectorIteratorConst* e, VectorIteratorConst* p) { return; }
-        internal static unsafe nsIDOMXULElement** AllocateElements(NativeStateF* e, uint _Count) { return caz(_Count, 0); }
+        internal static unsafe nsIDOMXULElement** AllocateElements(NativeStateF* e, uint _Count) { return AllocateElementArray(_Count, 0); }
         internal static unsafe uint MaxAllocSize(NativeStateF* e) { return 1073741823u; }
         internal static unsafe SmartPtrRn* InitRnFromGj(SmartPtrRn* e, SmartPtrHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
         [return: MarshalAs(UnmanagedType.U1)]
@@ -359,12 +359,12 @@ internal partial class Module1
         /// <summary>
         /// The handle starts as 0, which marks the log as closed until it is opened.
         /// </summary>
-        internal static unsafe Log* InitLog(Log* e) { *((int*)e) = ((int)0); cbq(e); return e;}
+        internal static unsafe Log* InitLog(Log* e) { *((int*)e) = ((int)0); OpenLog(e); return e;}
         /// <summary>
         /// Opens the component's log file for appending. The handle stays 0 when it cannot be
         /// opened.
         /// </summary>
-        internal static unsafe void cbq(Log* e) {
+        internal static unsafe void OpenLog(Log* e) {
             IntPtr _Filename = Marshal.StringToHGlobalAnsi("IdVault.XPCOM.log");
             IntPtr _Mode = Marshal.StringToHGlobalAnsi("a");
             try {
@@ -388,9 +388,9 @@ internal partial class Module1
         internal static unsafe bool CloseLogChecked(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = ((int)0);}return true;}
         internal static unsafe nsIModule* IdentityModule(nsIModule* e) { return (e); }
         internal static unsafe sbyte* ToNewCString(nsACString* aStr) { return NS_CStringCloneData(aStr); }
-        internal static unsafe void ReleaseEnumeratorHolder(EnumeratorHolder* e) { coe((nsCOMPtr_base*)e); }
-        internal static unsafe void ReleaseCookieManagerHolder(CookieManagerHolder* e) { coe((nsCOMPtr_base*)e); }
-        internal static unsafe void ReleaseCookieHolder(CookieHolder* e) { coe((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseEnumeratorHolder(EnumeratorHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseCookieManagerHolder(CookieManagerHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseCookieHolder(CookieHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         internal static unsafe EnumeratorHolder* ResetEnumeratorHolder(EnumeratorHolder* e) { *((int*)e) = ((int)0); return e; }
         internal static unsafe nsISimpleEnumerator* GetEnumerator(EnumeratorHolder* e) { return (nsISimpleEnumerator*)(*(int*)(e)); }
         internal static unsafe nsICookieManager* GetCookieManager(CookieManagerHolder* e) { return (nsICookieManager*)(*(int*)(e)); }
@@ -407,8 +407,8 @@ internal partial class Module1
         /// The counter object sits at byte offset 100 inside the glue object.
         /// </summary>
         internal static unsafe void ResetGlueCounter(FireFoxGlue* e) { SetAuthHandle((GlueCounter*)((byte*)e + 100), null); }
-        internal static unsafe void ReleaseHolderTf(ComPointerWrapper* e) { coe((nsCOMPtr_base*)e); }
-        internal static unsafe void ReleaseHolderTg(CompPtrWrapper* e) { coe((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseHolderTf(ComPointerWrapper* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseHolderTg(CompPtrWrapper* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         /// <summary>
         /// The counter at offset 4 is raised and the new count is returned. For example, 2 becomes
         /// 3 and 3 is returned.
@@ -435,7 +435,7 @@ internal partial class Module1
         /// return value 0 is the success result and does not depend on availability.
         /// </summary>
         internal static unsafe uint GetIdVaultAvailability(FireFoxGlue* e, int* _retval) { *_retval = 0;*_retval = (IPCProxy.IPCProxyInstance(e)).IsIdVaultAvailable ? 1 : 0;return 0u; }
-        internal static unsafe void ReleaseHolderTq(ReleaseHolderTq* e) { coe((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseHolderTq(ReleaseHolderTq* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         internal static unsafe void PostUpgradeOrReceive(FireFoxGlue* e, string siteDatabaseId, [MarshalAs(UnmanagedType.U1)] bool bWantsToUpgrade, string url)
         {
             // A site id of "0" means no single known site, and a URL that matches several sites
@@ -493,13 +493,13 @@ internal partial class Module1
             *((int*)((byte*)e + 16)) = ((int)0);
             *((sbyte*)e) = ((sbyte)0);
             // A start of 0 and a count of uint.MaxValue request the whole of _Right.
-            bcu(e, _Right, 0u, uint.MaxValue);
+            AssignSubstring(e, _Right, 0u, uint.MaxValue);
             return e;
         }
         /// <summary>
         /// Assigns _Count characters of _Right from _Roff on, or all that remain when fewer do.
         /// </summary>
-        internal static unsafe StringBuffer* bcu(StringBuffer* e, StringBuffer* _Right, uint _Roff, uint _Count)
+        internal static unsafe StringBuffer* AssignSubstring(StringBuffer* e, StringBuffer* _Right, uint _Roff, uint _Count)
         {
             uint _Size = (uint)*((int*)((byte*)_Right + 16));
             if (_Size < _Roff)

@@ -184,7 +184,7 @@ internal partial class Module1
 	{
 		if (*(int *)self != 0)
 		{
-			coq((std._Container_base0 *)self);
+			OrphanAllIterators((std._Container_base0 *)self);
 			delete((void *)*(int *)self);
 		}
 		*(int *)self = 0;
@@ -223,12 +223,12 @@ internal partial class Module1
 		}
 		if ((byte)inside != 0)
 		{
-			// The index is taken before growing because cfv may move the buffer and leave _Val
-			// dangling. The source is rebuilt from the index after growth.
+			// The index is taken before growing because ReserveListeners may move the buffer and leave
+			// _Val dangling. The source is rebuilt from the index after growth.
 			int index = (int)_Val - *(int *)self >> 2;
 			if (last == (uint)*(int *)((byte *)self + 8))
 			{
-				cfv(self, 1U);
+				ReserveListeners(self, 1U);
 			}
 			IDOMEventListener **source = (IDOMEventListener **)(index * 4 + *(int *)self);
 			void *dest = (void *)*(int *)((byte *)self + 4);
@@ -263,7 +263,7 @@ internal partial class Module1
 		{
 			if (last == (uint)*(int *)((byte *)self + 8))
 			{
-				cfv(self, 1U);
+				ReserveListeners(self, 1U);
 			}
 			void *dest = (void *)*(int *)((byte *)self + 4);
 			IDOMEventListener **destListener = (IDOMEventListener **)dest;
@@ -547,7 +547,7 @@ internal partial class Module1
 	{
 		if (*(int *)self != 0)
 		{
-			coq((std._Container_base0 *)self);
+			OrphanAllIterators((std._Container_base0 *)self);
 			delete((void *)*(int *)self);
 		}
 		*(int *)self = 0;
@@ -639,7 +639,7 @@ internal partial class Module1
 	/// Makes room for _Count more listeners. When they do not fit, a buffer of GetGrowthCapacity
 	/// slots takes the listeners and the old buffer is freed.
 	/// </summary>
-	internal static unsafe void cfv(std.ListenerVector *self, uint _Count)
+	internal static unsafe void ReserveListeners(std.ListenerVector *self, uint _Count)
 	{
 		uint size = GetVectorSize(self);
 		if (GetVectorMaxSize(self) - _Count < size)
@@ -662,7 +662,7 @@ internal partial class Module1
 	/// <summary>
 	/// Allocates _Count 4-byte listener slots; the second argument only names the element type.
 	/// </summary>
-	internal static unsafe IDOMEventListener **cgz(uint _Count, IDOMEventListener **unused)
+	internal static unsafe IDOMEventListener **AllocateListenerArray(uint _Count, IDOMEventListener **unused)
 	{
 		if (GetMaxAllocatorSize(null) < _Count)
 		{
@@ -691,7 +691,7 @@ internal partial class Module1
 
 	internal static unsafe IDOMEventListener **AllocateListeners(std.PointerSwapper *self, uint _Count)
 	{
-		return cgz(_Count, null);
+		return AllocateListenerArray(_Count, null);
 	}
 
 	internal static unsafe uint GetMaxAllocatorSize(std.PointerSwapper *self)
@@ -984,17 +984,17 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseInputElement(InputElementPointer *self)
 	{
-		coe((nsCOMPtr_base *)self);
+		ReleaseComPtr((nsCOMPtr_base *)self);
 	}
 
 	internal static unsafe void ReleaseInlineStyleElement(InlineStylePointer *self)
 	{
-		coe((nsCOMPtr_base *)self);
+		ReleaseComPtr((nsCOMPtr_base *)self);
 	}
 
 	internal static unsafe void ReleaseStyleDeclaration(StyleDeclarationPointer *self)
 	{
-		coe((nsCOMPtr_base *)self);
+		ReleaseComPtr((nsCOMPtr_base *)self);
 	}
 
 	internal static unsafe nsIDOMHTMLInputElement *GetInputElement(InputElementPointer *self)
@@ -1065,17 +1065,17 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseSelectElement(SelectElementPointer *self)
 	{
-		coe((nsCOMPtr_base *)self);
+		ReleaseComPtr((nsCOMPtr_base *)self);
 	}
 
 	internal static unsafe void ReleaseOptionsCollection(OptionsCollectionPointer *self)
 	{
-		coe((nsCOMPtr_base *)self);
+		ReleaseComPtr((nsCOMPtr_base *)self);
 	}
 
 	internal static unsafe void ReleaseOptionElement(OptionElementPointer *self)
 	{
-		coe((nsCOMPtr_base *)self);
+		ReleaseComPtr((nsCOMPtr_base *)self);
 	}
 
 	internal static unsafe nsIDOMHTMLSelectElement *GetSelectElement(SelectElementPointer *self)

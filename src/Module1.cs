@@ -69,7 +69,7 @@ internal partial class Module1
 	/// </summary>
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void coe(nsCOMPtr_base* p0);
+	internal unsafe static extern void ReleaseComPtr(nsCOMPtr_base* p0);
 
 	[DllImport("MSVCR100.dll", EntryPoint = "__CxxUnregisterExceptionObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -213,7 +213,7 @@ internal partial class Module1
 	[DllImport("MSVCP100.dll", EntryPoint = "?_Orphan_all@_Container_base0@std@@QAEXXZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void coq(std._Container_base0* p0);
+	internal unsafe static extern void OrphanAllIterators(std._Container_base0* p0);
 
 	[DllImport("xpcom.dll", EntryPoint = "NS_GetServiceManager", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
