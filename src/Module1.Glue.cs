@@ -24,10 +24,10 @@ internal partial class Module1
         /// Each pair stores two 32-bit values, at offsets 0 and 4. This layout assumes 4-byte
         /// pointers.
         /// </summary>
-        internal static unsafe PairOv* InitPairOv(PairOv* e, nsIDOMXULElement** _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
-        internal static unsafe PairOw* InitPairOw(PairOw* e, nsIDocShell** _Val1, nsIDOMXULElement** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
-        internal static unsafe PairOx* InitPairOx(PairOx* e, nsIDOMXULElement** _Val1, nsIDocShell** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
-        internal static unsafe PairOy* InitPairOy(PairOy* e, nsIDocShell** _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe ElementGluePair* InitElementGluePair(ElementGluePair* e, nsIDOMXULElement** _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe DocShellElementPair* InitDocShellElementPair(DocShellElementPair* e, nsIDocShell** _Val1, nsIDOMXULElement** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe ElementDocShellPair* InitElementDocShellPair(ElementDocShellPair* e, nsIDOMXULElement** _Val1, nsIDocShell** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe DocShellGluePair* InitDocShellGluePair(DocShellGluePair* e, nsIDocShell** _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
         internal static unsafe PairOi* CopyPairOi(PairOi* e, PairOh* _Right) { *((int*)e) = *((int*)_Right); *((int*)((byte*)e + 4)) = *((int*)((byte*)_Right + 4)); return e;}
         internal static unsafe PairMs* CopyPairMs(PairMs* e, PairKq* _Right) { *((int*)e) = *((int*)_Right); *((int*)((byte*)e + 4)) = *((int*)((byte*)_Right + 4)); return e;}
         internal static unsafe IntPair* CopyPairMtFromKr(IntPair* e, PairKr* _Right) { *((int*)e) = *((int*)_Right); *((int*)((byte*)e + 4)) = *((int*)((byte*)_Right + 4)); return e;}
@@ -38,11 +38,11 @@ internal partial class Module1
         internal static unsafe nsIDocShell** IdentityDocShellPtrCopy(nsIDocShell** _Arg) { return (_Arg);}
         internal static unsafe nsIDOMXULElement** IdentityDomElementPtrCopy(nsIDOMXULElement** _Arg) { return (_Arg);}
         internal static unsafe nsIDocShell** IdentityDocShellPtrThird(nsIDocShell** _Arg) { return (_Arg);}
-        internal static unsafe PairOv* InitPairOvFromArgs(PairOv* e, nsIDOMXULElement** _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe ElementGluePair* InitElementGluePairFromArgs(ElementGluePair* e, nsIDOMXULElement** _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
         internal static unsafe GuardToken* IdentityGuardToken(GuardToken* _Arg) { return (_Arg);}
-        internal static unsafe PairOw* InitPairOwFromGt(PairOw* e, GuardToken* _Val1, nsIDOMXULElement** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
-        internal static unsafe PairOx* InitPairOxFromGt(PairOx* e, nsIDOMXULElement** _Val1, GuardToken* _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
-        internal static unsafe PairOy* InitPairOyFromGt(PairOy* e, GuardToken* _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe DocShellElementPair* InitDocShellElementPairFromGuard(DocShellElementPair* e, GuardToken* _Val1, nsIDOMXULElement** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe ElementDocShellPair* InitElementDocShellPairFromGuard(ElementDocShellPair* e, nsIDOMXULElement** _Val1, GuardToken* _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
+        internal static unsafe DocShellGluePair* InitDocShellGluePairFromGuard(DocShellGluePair* e, GuardToken* _Val1, FireFoxGlue** _Val2) { *((int*)e) = *((int*)_Val1); *((int*)((byte*)e + 4)) = *((int*)_Val2); return e;}
         /// <summary>
         /// Only the contract-id pointer is stored; the string must outlive this object.
         /// </summary>
@@ -152,10 +152,10 @@ internal partial class Module1
                 *((int*)((byte*)e + 4)) += 4;
             }
         }
-        internal static unsafe NodeListHolder* ClearRi(NodeListHolder* e) { *((int*)e) = ((int)0); return e;}
-        internal static unsafe nsIDOMNodeList* GetRiNodeList(NodeListHolder* e) { return (nsIDOMNodeList*)(*(int*)(e));}
-        internal static unsafe nsIDOMNodeList* GetRiNodeListAlt(NodeListHolder* e) { return (nsIDOMNodeList*)(*(int*)(e));}
-        internal static unsafe nsIDOMNode* GetGnNode(NodeHolder* e) { return (nsIDOMNode*)(*(int*)(e));}
+        internal static unsafe NodeListHolder* ResetNodeListHolder(NodeListHolder* e) { *((int*)e) = ((int)0); return e;}
+        internal static unsafe nsIDOMNodeList* GetNodeList(NodeListHolder* e) { return (nsIDOMNodeList*)(*(int*)(e));}
+        internal static unsafe nsIDOMNodeList* GetNodeListAlt(NodeListHolder* e) { return (nsIDOMNodeList*)(*(int*)(e));}
+        internal static unsafe nsIDOMNode* GetNode(NodeHolder* e) { return (nsIDOMNode*)(*(int*)(e));}
         internal static unsafe WebProgressHolder* ResetWebProgressHolder(WebProgressHolder* e) { *((int*)e) = ((int)0); return e;}
         internal static unsafe nsIWebProgress* GetWebProgress(WebProgressHolder* e) { return (nsIWebProgress*)(*(int*)(e));}
         internal static unsafe nsIDOMXULElement** GetIteratorValue(VectorIterator* e) { return (nsIDOMXULElement**)(*(int*)(e));}
@@ -199,11 +199,11 @@ internal partial class Module1
         /// </summary>
         internal static unsafe void FreeVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
         internal static unsafe void NoopVectorHelper(PointerVector* e, nsIDOMXULElement** p, nsIDOMXULElement** r) { return;}
-        internal static unsafe VectorBase* InitVectorBase(VectorBase* e, NativeStateF* _Al) { *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0); return e;}
+        internal static unsafe VectorBase* InitVectorBase(VectorBase* e, ElementAllocator* _Al) { *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0); return e;}
         internal static unsafe void NoopVectorBase(VectorBase* e) { return;}
-        internal static unsafe NativeStateF* AllocatorAddress(NativeStateF* e) { return (e); }
+        internal static unsafe ElementAllocator* AllocatorAddress(ElementAllocator* e) { return (e); }
         [SpecialName]
-        internal static unsafe NativeStateF* AllocatorRebind(NativeStateF* e, NativeStateF* _Right) { return (e); }
+        internal static unsafe ElementAllocator* AllocatorRebind(ElementAllocator* e, ElementAllocator* _Right) { return (e); }
         internal static unsafe nsIDOMNodeList* GetNodeListValue(NodeListHolder* e) { return ((nsIDOMNodeList*)(*(int*)(e))); }
         /// <summary>
         /// Only the element address is stored; the container argument is not used.
@@ -230,7 +230,7 @@ internal partial class Module1
         /// The maximum element count is the 32-bit byte range divided by the 4-byte slot size.
         /// </summary>
         internal static unsafe uint VectorMaxSize(PointerVector* e) { return 1073741823u; }
-        internal static unsafe NativeStateF* GetVectorAllocator(PointerVector* e, NativeStateF* p) {return (p);}
+        internal static unsafe ElementAllocator* GetVectorAllocator(PointerVector* e, ElementAllocator* p) {return (p);}
         internal static unsafe void NoopVectorRange(PointerVector* e, nsIDOMXULElement** _First, nsIDOMXULElement** _Last) { return;}
         /// <summary>
         /// The new capacity is 1.5 times the current capacity, with the requested count as a floor.
@@ -239,7 +239,7 @@ internal partial class Module1
         /// used instead.
         /// </summary>
         internal static unsafe uint GrowCapacity(PointerVector* e, uint _Count) {uint _Capacity = (uint)((*((int*)((byte*)e + 8)) - *(int*)(e)) >> 2);uint _Grow = _Capacity >> 1;uint _Newsize = (1073741823u - _Grow < _Capacity) ? 0u : (_Grow + _Capacity);if (_Newsize < _Count) {_Newsize = _Count;}return (_Newsize);}
-        internal static unsafe void DeallocateElements(NativeStateF* e, nsIDOMXULElement** _Ptr, uint __unnamed001) { delete((void*)_Ptr); }
+        internal static unsafe void DeallocateElements(ElementAllocator* e, nsIDOMXULElement** _Ptr, uint __unnamed001) { delete((void*)_Ptr); }
         /// <summary>
         /// Makes room for _Count more slots. When they do not fit, a buffer of GrowCapacity slots
         /// takes the elements and the old buffer is freed.
@@ -253,7 +253,7 @@ internal partial class Module1
                 return;
             }
             uint _Capacity = GrowCapacity(e, _Size + _Count);
-            nsIDOMXULElement** _Ptr = AllocateElements((NativeStateF*)e, _Capacity);
+            nsIDOMXULElement** _Ptr = AllocateElements((ElementAllocator*)e, _Capacity);
             CopyRange((nsIDOMXULElement**)*(int*)(e), (nsIDOMXULElement**)*((int*)((byte*)e + 4)), _Ptr);
             FreeVector(e);
             *((int*)e) = ((int)_Ptr); *((int*)((byte*)e + 4)) = ((int)_Ptr + (int)(_Size * 4u)); *((int*)((byte*)e + 8)) = ((int)_Ptr + (int)(_Capacity * 4u));
@@ -269,19 +269,19 @@ internal partial class Module1
         }
         internal static unsafe VectorIteratorConst* InitConstIterator(VectorIteratorConst* e, nsIDOMXULElement** _Parg, std._Container_base0* _Pvector) { *((int*)e) = ((int)_Parg); return (e);}
         internal static unsafe void NoopConstIterator(VectorIteratorConst* e, VectorIteratorConst* p) { return; }
-        internal static unsafe nsIDOMXULElement** AllocateElements(NativeStateF* e, uint _Count) { return AllocateElementArray(_Count, 0); }
-        internal static unsafe uint MaxAllocSize(NativeStateF* e) { return 1073741823u; }
-        internal static unsafe SmartPtrRn* InitRnFromGj(SmartPtrRn* e, SmartPtrHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe nsIDOMXULElement** AllocateElements(ElementAllocator* e, uint _Count) { return AllocateElementArray(_Count, 0); }
+        internal static unsafe uint MaxAllocSize(ElementAllocator* e) { return 1073741823u; }
+        internal static unsafe ElementGetter* InitElementGetter(ElementGetter* e, SmartPtrHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool EqualsNodeHolder(NodeHolder* lhs, nsIDOMNode* rhs) { return *(int*)(lhs) == (int)rhs; }
-        internal static unsafe RqHolder* InitRqFromRi(RqHolder* e, NodeListHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe RuHolder* InitRuFromRm(RuHolder* e, PrefBranchHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe NodeListGetter* InitNodeListGetter(NodeListGetter* e, NodeListHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe PrefBranchGetter* InitPrefBranchGetter(PrefBranchGetter* e, PrefBranchHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
         internal static unsafe PointerVector* IdentityVector(PointerVector* _Arg) { return (_Arg); }
         internal static unsafe nsIDOMXULElement** IdentityElementPtr(nsIDOMXULElement** _Val) { return (_Val); }
         /// <summary>
         /// Only the pointer value is copied into the slot; no reference count is changed here.
         /// </summary>
-        internal static unsafe void ConstructElement(NativeStateF* _Alval, nsIDOMXULElement** _Pdest, nsIDOMXULElement** _Src) {
+        internal static unsafe void ConstructElement(ElementAllocator* _Alval, nsIDOMXULElement** _Pdest, nsIDOMXULElement** _Src) {
             nsIDOMXULElement** _Last = _Pdest;
             bool ok = false;
             try {
@@ -295,7 +295,7 @@ internal partial class Module1
                 }
             }
         }
-        internal static unsafe void ConstructElementAlt(NativeStateF* _Alval, nsIDOMXULElement** _Pdest, nsIDOMXULElement** _Src) {
+        internal static unsafe void ConstructElementAlt(ElementAllocator* _Alval, nsIDOMXULElement** _Pdest, nsIDOMXULElement** _Src) {
             void* _Ptr = (void*)_Pdest;
             nsIDOMXULElement** _Last = _Pdest;
             bool ok = false;
@@ -311,9 +311,9 @@ internal partial class Module1
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool NeverEqualAllocators(NativeStateF* _Left, NativeStateF* _Right) { return false; }
+        internal static unsafe bool NeverEqualAllocators(ElementAllocator* _Left, ElementAllocator* _Right) { return false; }
         internal static unsafe nsIDOMXULElement** IdentityElementPtrAlt(nsIDOMXULElement** _Val) { return (_Val); }
-        internal static unsafe void ConstructElementCopy(NativeStateF* _Alval, nsIDOMXULElement** _Pdest, nsIDOMXULElement** _Src) {
+        internal static unsafe void ConstructElementCopy(ElementAllocator* _Alval, nsIDOMXULElement** _Pdest, nsIDOMXULElement** _Src) {
             nsIDOMXULElement** _Last = _Pdest;
             bool ok = false;
             try {
@@ -332,30 +332,30 @@ internal partial class Module1
         /// destination address just past the last slot copied.
         /// </summary>
         internal static unsafe nsIDOMXULElement** MoveRangeToPtr(PointerVector* e, nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Ptr) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);return ((nsIDOMXULElement**)((int)memmove((void*)_Ptr, (void*)_First, _Sz) + (int)_Sz));}
-        internal static unsafe void NoopRangeAlloc(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, NativeStateF* _Al) { return; }
+        internal static unsafe void NoopRangeAlloc(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, ElementAllocator* _Al) { return; }
         /// <summary>
         /// memmove is used so that overlapping source and destination ranges copy correctly.
         /// </summary>
         internal static unsafe nsIDOMXULElement** CopyRange(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Dest) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);memmove((void*)_Dest, (void*)_First, _Sz);return ((nsIDOMXULElement**)((int)_Sz + (int)_Dest));}
-        internal static unsafe SmartPtrRn* InitRnFromGjAlt(SmartPtrRn* e, SmartPtrHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe void ConstructAtPtr(NativeStateF* e, nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {void* _Ptr2 = (void*)_Ptr;nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, _Ptr2);}}}
-        internal static unsafe void ConstructAtPtrCopy(NativeStateF* e, nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, (void*)_Ptr);}}}
-        internal static unsafe RqHolder* InitRqFromRiAlt(RqHolder* e, NodeListHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe RuHolder* InitRuFromRmAlt(RuHolder* e, PrefBranchHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe void ConstructAtPtrAlt(NativeStateF* e, nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, (void*)_Ptr);}}}
+        internal static unsafe ElementGetter* InitElementGetterAlt(ElementGetter* e, SmartPtrHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe void ConstructAtPtr(ElementAllocator* e, nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {void* _Ptr2 = (void*)_Ptr;nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, _Ptr2);}}}
+        internal static unsafe void ConstructAtPtrCopy(ElementAllocator* e, nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, (void*)_Ptr);}}}
+        internal static unsafe NodeListGetter* InitNodeListGetterAlt(NodeListGetter* e, NodeListHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe PrefBranchGetter* InitPrefBranchGetterAlt(PrefBranchGetter* e, PrefBranchHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe void ConstructAtPtrAlt(ElementAllocator* e, nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, (void*)_Ptr);}}}
         internal static unsafe nsIDOMXULElement** IdentityElementPtrThird(nsIDOMXULElement** _Arg) { return (_Arg); }
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool AlwaysEqualAllocators(NativeStateF* e, NativeStateF* p) { return true; }
-        internal static unsafe nsIDOMXULElement** CopyRangeAlloc(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Dest, NativeStateF* _Al) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);return ((nsIDOMXULElement**)((int)memmove((void*)_Dest, (void*)_First, _Sz) + (int)_Sz));}
+        internal static unsafe bool AlwaysEqualAllocators(ElementAllocator* e, ElementAllocator* p) { return true; }
+        internal static unsafe nsIDOMXULElement** CopyRangeAlloc(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Dest, ElementAllocator* _Al) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);return ((nsIDOMXULElement**)((int)memmove((void*)_Dest, (void*)_First, _Sz) + (int)_Sz));}
         internal static unsafe std._Scalar_ptr_iterator_tag MakeScalarIteratorTag(nsIDOMXULElement** e, nsIDOMXULElement** p) { std._Scalar_ptr_iterator_tag r = new std._Scalar_ptr_iterator_tag(); return (r); }
-        internal static unsafe void NoopRangeScalar(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, NativeStateF* _Al, std._Scalar_ptr_iterator_tag __unnamed003) { return; }
+        internal static unsafe void NoopRangeScalar(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, ElementAllocator* _Al, std._Scalar_ptr_iterator_tag __unnamed003) { return; }
         internal static unsafe nsIDOMXULElement** CopyRangeScalar(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Dest, std._Scalar_ptr_iterator_tag __unnamed003) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);memmove((void*)_Dest, (void*)_First, _Sz);return ((nsIDOMXULElement**)((int)_Sz + (int)_Dest));}
         internal static unsafe void ConstructPtr(nsIDOMXULElement** _Ptr, nsIDOMXULElement** _Val) {void* _Ptr2 = (void*)_Ptr;nsIDOMXULElement** _Last = _Ptr;bool ok = false;try {if (_Ptr != null) {*((int*)_Ptr) = ((int)*(int*)(_Val));}ok = true;} finally { if (!ok) {delete((void*)_Last, _Ptr2);}}}
         /// <summary>
         /// Always returns null, whatever the input.
         /// </summary>
         internal static unsafe nsIDOMXULElement** NullElementPtr(nsIDOMXULElement** e) { return null; }
-        internal static unsafe nsIDOMXULElement** CopyRangeScalarAlloc(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Dest, NativeStateF* __unnamed003, nsIDOMXULElement** __unnamed004, std._Scalar_ptr_iterator_tag __unnamed005) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);return ((nsIDOMXULElement**)((int)memmove((void*)_Dest, (void*)_First, _Sz) + (int)_Sz));}
+        internal static unsafe nsIDOMXULElement** CopyRangeScalarAlloc(nsIDOMXULElement** _First, nsIDOMXULElement** _Last, nsIDOMXULElement** _Dest, ElementAllocator* __unnamed003, nsIDOMXULElement** __unnamed004, std._Scalar_ptr_iterator_tag __unnamed005) {uint _Sz = (uint)((((int)_Last - (int)_First) >> 2) * 4);return ((nsIDOMXULElement**)((int)memmove((void*)_Dest, (void*)_First, _Sz) + (int)_Sz));}
         /// <summary>
         /// The handle starts as 0, which marks the log as closed until it is opened.
         /// </summary>
@@ -399,16 +399,16 @@ internal partial class Module1
         internal static unsafe nsISimpleEnumerator* GetEnumeratorAlt(EnumeratorHolder* e) { return (nsISimpleEnumerator*)(*(int*)(e)); }
         internal static unsafe nsICookieManager* GetCookieManagerAlt(CookieManagerHolder* e) { return (nsICookieManager*)(*(int*)(e)); }
         internal static unsafe nsICookie* GetCookieAlt(CookieHolder* e) { return (nsICookie*)(*(int*)(e)); }
-        internal static unsafe SmartPtrTb* InitSmartPtrTb(SmartPtrTb* e, EnumeratorHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe SmartPtrTd* InitSmartPtrTd(SmartPtrTd* e, CookieHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe SmartPtrTb* InitSmartPtrTbAlt(SmartPtrTb* e, EnumeratorHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
-        internal static unsafe SmartPtrTd* InitSmartPtrTdAlt(SmartPtrTd* e, CookieHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe EnumeratorGetter* InitEnumeratorGetter(EnumeratorGetter* e, EnumeratorHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe CookieGetter* InitCookieGetter(CookieGetter* e, CookieHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe EnumeratorGetter* InitEnumeratorGetterAlt(EnumeratorGetter* e, EnumeratorHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
+        internal static unsafe CookieGetter* InitCookieGetterAlt(CookieGetter* e, CookieHolder* aSmartPtr) { *((int*)e) = ((int)aSmartPtr); return e;}
         /// <summary>
-        /// The counter object sits at byte offset 100 inside the glue object.
+        /// Clears the authentication handle that sits at byte offset 100 inside the glue object.
         /// </summary>
-        internal static unsafe void ResetGlueCounter(FireFoxGlue* e) { SetAuthHandle((GlueCounter*)((byte*)e + 100), null); }
-        internal static unsafe void ReleaseHolderTf(ComPointerWrapper* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
-        internal static unsafe void ReleaseHolderTg(CompPtrWrapper* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
+        internal static unsafe void ResetGlueAuthentication(FireFoxGlue* e) { SetAuthHandle((GlueCounter*)((byte*)e + 100), null); }
+        internal static unsafe void ReleaseFrameElement(ComPointerWrapper* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseIFrameElement(CompPtrWrapper* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         /// <summary>
         /// The counter at offset 4 is raised and the new count is returned. For example, 2 becomes
         /// 3 and 3 is returned.
@@ -435,7 +435,7 @@ internal partial class Module1
         /// return value 0 is the success result and does not depend on availability.
         /// </summary>
         internal static unsafe uint GetIdVaultAvailability(FireFoxGlue* e, int* _retval) { *_retval = 0;*_retval = (IPCProxy.IPCProxyInstance(e)).IsIdVaultAvailable ? 1 : 0;return 0u; }
-        internal static unsafe void ReleaseHolderTq(ReleaseHolderTq* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
+        internal static unsafe void ReleaseHTMLDocument(HTMLDocumentPointer* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         internal static unsafe void PostUpgradeOrReceive(FireFoxGlue* e, string siteDatabaseId, [MarshalAs(UnmanagedType.U1)] bool bWantsToUpgrade, string url)
         {
             // A site id of "0" means no single known site, and a URL that matches several sites

@@ -508,7 +508,7 @@ internal partial class Module1
 		return (IPCAuthentication)handle.Target;
 	}
 
-	internal static unsafe nsIDOMHTMLDocument *GetDocumentPointer(ReleaseHolderTq *self)
+	internal static unsafe nsIDOMHTMLDocument *GetDocumentPointer(HTMLDocumentPointer *self)
 	{
 		// Reads the first word of the holder as the raw interface pointer. No reference count
 		// changes here.
@@ -585,7 +585,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe nsIDOMHTMLDocument *ReadDocumentPointer(ReleaseHolderTq *self)
+	internal static unsafe nsIDOMHTMLDocument *ReadDocumentPointer(HTMLDocumentPointer *self)
 	{
 		return (nsIDOMHTMLDocument *)*(int *)self;
 	}
@@ -873,7 +873,7 @@ internal partial class Module1
 	/// Stores the address of the smart pointer, not the interface it holds, so aSmartPtr must
 	/// outlive this handle.
 	/// </summary>
-	internal static unsafe DocumentHandle2 *SetDocumentHandle(DocumentHandle2 *self, ReleaseHolderTq *aSmartPtr)
+	internal static unsafe HTMLDocumentHandle *SetDocumentHandle(HTMLDocumentHandle *self, HTMLDocumentPointer *aSmartPtr)
 	{
 		*(int *)self = (int)aSmartPtr;
 		return self;
@@ -965,7 +965,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe DocumentHandle2 *SetSmartDocumentHandle(DocumentHandle2 *self, ReleaseHolderTq *aSmartPtr)
+	internal static unsafe HTMLDocumentHandle *SetSmartDocumentHandle(HTMLDocumentHandle *self, HTMLDocumentPointer *aSmartPtr)
 	{
 		*(int *)self = (int)aSmartPtr;
 		return self;

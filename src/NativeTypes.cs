@@ -34,7 +34,7 @@ internal struct CookieManagerHolder { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct DocumentHandle { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct DocumentHandle2 { }
+internal struct HTMLDocumentHandle { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct DocumentHolder { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
@@ -68,11 +68,11 @@ internal struct PrefBranchHolder { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct PrefServiceHolder { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct ReleaseHolderTq { }
+internal struct HTMLDocumentPointer { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct RqHolder { }
+internal struct NodeListGetter { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct RuHolder { }
+internal struct PrefBranchGetter { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct SelectElementPointer { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
@@ -80,11 +80,11 @@ internal struct SmartPtrHolder { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct SmartPtrOther { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct SmartPtrRn { }
+internal struct ElementGetter { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct SmartPtrTb { }
+internal struct EnumeratorGetter { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct SmartPtrTd { }
+internal struct CookieGetter { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct StyleDeclarationHandle { }
 [StructLayout(LayoutKind.Sequential, Size=4), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
@@ -134,13 +134,13 @@ internal struct PairOh { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct PairOi { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct PairOv { }
+internal struct ElementGluePair { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct PairOw { }
+internal struct DocShellElementPair { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct PairOx { }
+internal struct ElementDocShellPair { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct PairOy { }
+internal struct DocShellGluePair { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct nsQueryInterfaceWithError { }
 [StructLayout(LayoutKind.Sequential, Size=8), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
@@ -158,7 +158,7 @@ internal struct VectorBase { }
 
 // Empty allocators, markers and string bases.
 [StructLayout(LayoutKind.Sequential, Size=1), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
-internal struct NativeStateF { }
+internal struct ElementAllocator { }
 [StructLayout(LayoutKind.Sequential, Size=1), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
 internal struct NSCAP_Zero { }
 [StructLayout(LayoutKind.Sequential, Size=1), MiscellaneousBits(64), DebugInfoInPDB, NativeCppClass]
