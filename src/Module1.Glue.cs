@@ -58,7 +58,7 @@ internal partial class Module1
         /// <summary>
         /// Clearing to 0 makes the holder empty without releasing anything it pointed to.
         /// </summary>
-        internal static unsafe SmartPtrHolder* ResetSmartPtrHolder(SmartPtrHolder* e) { *((int*)e) = ((int)0); return e;}
+        internal static unsafe SmartPtrHolder* ResetSmartPtrHolder(SmartPtrHolder* e) { *((int*)e) = 0; return e;}
         /// <summary>
         /// Assigns through the holder's own assignment routine rather than by copying the raw
         /// pointer.
@@ -76,17 +76,17 @@ internal partial class Module1
         /// A zeroed first, last and end is the empty state that the size, capacity and free
         /// routines all rely on.
         /// </summary>
-        internal static unsafe PointerVector* ResetVector(PointerVector* e) { *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0); return e;}
+        internal static unsafe PointerVector* ResetVector(PointerVector* e) { *((int*)e) = 0; *((int*)((byte*)e + 4)) = 0; *((int*)((byte*)e + 8)) = 0; return e;}
         /// <summary>
         /// Despite the name, this moves: the new vector takes _Right's buffer and _Right is left
         /// empty.
         /// </summary>
-        internal static unsafe PointerVector* CopyVector(PointerVector* e, PointerVector* _Right) { *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0); MoveAssignVector(e, _Right); return e;}
+        internal static unsafe PointerVector* CopyVector(PointerVector* e, PointerVector* _Right) { *((int*)e) = 0; *((int*)((byte*)e + 4)) = 0; *((int*)((byte*)e + 8)) = 0; MoveAssignVector(e, _Right); return e;}
         /// <summary>
         /// All three fields are zeroed after the free, so calling this again on the same vector
         /// does nothing.
         /// </summary>
-        internal static unsafe void ClearVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
+        internal static unsafe void ClearVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = 0; *((int*)((byte*)e + 4)) = 0; *((int*)((byte*)e + 8)) = 0;}
         internal static unsafe VectorIterator* GetVectorBegin(PointerVector* e, VectorIterator* p) { *((int*)p) = ((int)*(int*)(e)); return p;}
         internal static unsafe VectorIterator* GetVectorEnd(PointerVector* e, VectorIterator* p) { *((int*)p) = *((int*)((byte*)e + 4)); return p;}
         /// <summary>
@@ -152,20 +152,20 @@ internal partial class Module1
                 *((int*)((byte*)e + 4)) += 4;
             }
         }
-        internal static unsafe NodeListHolder* ResetNodeListHolder(NodeListHolder* e) { *((int*)e) = ((int)0); return e;}
+        internal static unsafe NodeListHolder* ResetNodeListHolder(NodeListHolder* e) { *((int*)e) = 0; return e;}
         internal static unsafe nsIDOMNodeList* GetNodeList(NodeListHolder* e) { return (nsIDOMNodeList*)(*(int*)(e));}
         internal static unsafe nsIDOMNodeList* GetNodeListAlt(NodeListHolder* e) { return (nsIDOMNodeList*)(*(int*)(e));}
         internal static unsafe nsIDOMNode* GetNode(NodeHolder* e) { return (nsIDOMNode*)(*(int*)(e));}
-        internal static unsafe WebProgressHolder* ResetWebProgressHolder(WebProgressHolder* e) { *((int*)e) = ((int)0); return e;}
+        internal static unsafe WebProgressHolder* ResetWebProgressHolder(WebProgressHolder* e) { *((int*)e) = 0; return e;}
         internal static unsafe nsIWebProgress* GetWebProgress(WebProgressHolder* e) { return (nsIWebProgress*)(*(int*)(e));}
         internal static unsafe nsIDOMXULElement** GetIteratorValue(VectorIterator* e) { return (nsIDOMXULElement**)(*(int*)(e));}
         internal static unsafe VectorIterator* IncrementIterator(VectorIterator* e) { *((int*)e) += 4; return e;}
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool IteratorNotEqual(VectorIteratorConst* e, VectorIteratorConst* _Right) { return (*(int*)(e) == *(int*)(_Right)) ^ 1 != 0;}
+        internal static unsafe bool IteratorNotEqual(VectorIteratorConst* e, VectorIteratorConst* _Right) { return *(int*)(e) != *(int*)(_Right);}
         internal static unsafe nsIBrowserBoxObject* GetBoxObject(BoxObjectHolder* e) { return (nsIBrowserBoxObject*)(*(int*)(e));}
         internal static unsafe IMellaTorJSUtilities* GetIdVaultHolder(IdVaultHolder* e) { return (IMellaTorJSUtilities*)(*(int*)(e));}
         internal static unsafe nsIPrefService* GetPrefService(PrefServiceHolder* e) { return (nsIPrefService*)(*(int*)(e));}
-        internal static unsafe PrefBranchHolder* ResetPrefBranchHolder(PrefBranchHolder* e) { *((int*)e) = ((int)0); return e;}
+        internal static unsafe PrefBranchHolder* ResetPrefBranchHolder(PrefBranchHolder* e) { *((int*)e) = 0; return e;}
         internal static unsafe nsIPrefBranch* GetPrefBranch(PrefBranchHolder* e) { return (nsIPrefBranch*)(*(int*)(e));}
         internal static unsafe nsIDOMDocumentXBL* GetDocumentHolderXblSecond(DocumentHolder* e) { return (nsIDOMDocumentXBL*)(*(int*)(e));}
         /// <summary>
@@ -182,14 +182,14 @@ internal partial class Module1
                     OrphanAllIterators((std._Container_base0*)e);
                     delete((void*)*(int*)(e));
                 }
-                *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);
+                *((int*)e) = 0; *((int*)((byte*)e + 4)) = 0; *((int*)((byte*)e + 8)) = 0;
                 // All three fields (first, last, end) are copied before _Right is zeroed. Only
                 // after that can _Right be destroyed without freeing the moved buffer.
                 SwapContainers((std._Container_base0*)e, (std._Container_base0*)_Right);
                 *((int*)e) = ((int)*(int*)(_Right));
                 *((int*)((byte*)e + 4)) = *((int*)((byte*)_Right + 4));
                 *((int*)((byte*)e + 8)) = *((int*)((byte*)_Right + 8));
-                *((int*)_Right) = ((int)0); *((int*)((byte*)_Right + 4)) = ((int)0); *((int*)((byte*)_Right + 8)) = ((int)0);
+                *((int*)_Right) = 0; *((int*)((byte*)_Right + 4)) = 0; *((int*)((byte*)_Right + 8)) = 0;
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
@@ -197,9 +197,9 @@ internal partial class Module1
         /// <summary>
         /// Same effect as ClearVector. It is safe to repeat because the fields end up null.
         /// </summary>
-        internal static unsafe void FreeVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0);}
+        internal static unsafe void FreeVector(PointerVector* e) { if (*(int*)(e) != 0) {OrphanAllIterators((std._Container_base0*)e);delete((void*)*(int*)(e));}*((int*)e) = 0; *((int*)((byte*)e + 4)) = 0; *((int*)((byte*)e + 8)) = 0;}
         internal static unsafe void NoopVectorHelper(PointerVector* e, nsIDOMXULElement** p, nsIDOMXULElement** r) { return;}
-        internal static unsafe VectorBase* InitVectorBase(VectorBase* e, ElementAllocator* _Al) { *((int*)e) = ((int)0); *((int*)((byte*)e + 4)) = ((int)0); *((int*)((byte*)e + 8)) = ((int)0); return e;}
+        internal static unsafe VectorBase* InitVectorBase(VectorBase* e, ElementAllocator* _Al) { *((int*)e) = 0; *((int*)((byte*)e + 4)) = 0; *((int*)((byte*)e + 8)) = 0; return e;}
         internal static unsafe void NoopVectorBase(VectorBase* e) { return;}
         internal static unsafe ElementAllocator* AllocatorAddress(ElementAllocator* e) { return (e); }
         [SpecialName]
@@ -359,7 +359,7 @@ internal partial class Module1
         /// <summary>
         /// The handle starts as 0, which marks the log as closed until it is opened.
         /// </summary>
-        internal static unsafe Log* InitLog(Log* e) { *((int*)e) = ((int)0); OpenLog(e); return e;}
+        internal static unsafe Log* InitLog(Log* e) { *((int*)e) = 0; OpenLog(e); return e;}
         /// <summary>
         /// Opens the component's log file for appending. The handle stays 0 when it cannot be
         /// opened.
@@ -381,20 +381,20 @@ internal partial class Module1
         /// The handle is zeroed after fclose, so a second close, or a later write, sees no open
         /// file.
         /// </summary>
-        internal static unsafe void CloseLog(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = ((int)0);}}
+        internal static unsafe void CloseLog(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = 0;}}
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool WriteLog(Log* e, sbyte* contents) { uint fil = unchecked((uint)(*(int*)(e)));if (fil == 0u) {return 0 != 0;}fputs(contents, (_iobuf*)fil);fflush((_iobuf*)*(int*)(e));return true;}
+        internal static unsafe bool WriteLog(Log* e, sbyte* contents) { uint fil = unchecked((uint)(*(int*)(e)));if (fil == 0u) {return false;}fputs(contents, (_iobuf*)fil);fflush((_iobuf*)*(int*)(e));return true;}
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool CloseLogChecked(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = ((int)0);}return true;}
+        internal static unsafe bool CloseLogChecked(Log* e) { uint fil = unchecked((uint)(*(int*)(e)));if (fil != 0u) {fclose((_iobuf*)fil);*((int*)e) = 0;}return true;}
         internal static unsafe nsIModule* IdentityModule(nsIModule* e) { return (e); }
         internal static unsafe sbyte* ToNewCString(nsACString* aStr) { return NS_CStringCloneData(aStr); }
         internal static unsafe void ReleaseEnumeratorHolder(EnumeratorHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         internal static unsafe void ReleaseCookieManagerHolder(CookieManagerHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
         internal static unsafe void ReleaseCookieHolder(CookieHolder* e) { ReleaseComPtr((nsCOMPtr_base*)e); }
-        internal static unsafe EnumeratorHolder* ResetEnumeratorHolder(EnumeratorHolder* e) { *((int*)e) = ((int)0); return e; }
+        internal static unsafe EnumeratorHolder* ResetEnumeratorHolder(EnumeratorHolder* e) { *((int*)e) = 0; return e; }
         internal static unsafe nsISimpleEnumerator* GetEnumerator(EnumeratorHolder* e) { return (nsISimpleEnumerator*)(*(int*)(e)); }
         internal static unsafe nsICookieManager* GetCookieManager(CookieManagerHolder* e) { return (nsICookieManager*)(*(int*)(e)); }
-        internal static unsafe CookieHolder* ResetCookieHolder(CookieHolder* e) { *((int*)e) = ((int)0); return e; }
+        internal static unsafe CookieHolder* ResetCookieHolder(CookieHolder* e) { *((int*)e) = 0; return e; }
         internal static unsafe nsICookie* GetCookie(CookieHolder* e) { return (nsICookie*)(*(int*)(e)); }
         internal static unsafe nsISimpleEnumerator* GetEnumeratorAlt(EnumeratorHolder* e) { return (nsISimpleEnumerator*)(*(int*)(e)); }
         internal static unsafe nsICookieManager* GetCookieManagerAlt(CookieManagerHolder* e) { return (nsICookieManager*)(*(int*)(e)); }
@@ -490,7 +490,7 @@ internal partial class Module1
         internal static unsafe StringBuffer* InitStringBuffer(StringBuffer* e, StringBuffer* _Right)
         {
             *((int*)((byte*)e + 20)) = ((int)15);
-            *((int*)((byte*)e + 16)) = ((int)0);
+            *((int*)((byte*)e + 16)) = 0;
             *((sbyte*)e) = ((sbyte)0);
             // A start of 0 and a count of uint.MaxValue request the whole of _Right.
             AssignSubstring(e, _Right, 0u, uint.MaxValue);

@@ -210,18 +210,9 @@ internal partial class Module1
 	internal static unsafe void PushBackListener(std.ListenerVector *self, IDOMEventListener **_Val)
 	{
 		uint last = (uint)*(int *)((byte *)self + 4);
-		int inside;
 		// This is a half-open test against [first, last), because _Val may point at an element of
 		// this same vector.
 		if ((uint)_Val < last && (uint)*(int *)self <= (uint)_Val)
-		{
-			inside = 1;
-		}
-		else
-		{
-			inside = 0;
-		}
-		if ((byte)inside != 0)
 		{
 			// The index is taken before growing because ReserveListeners may move the buffer and leave
 			// _Val dangling. The source is rebuilt from the index after growth.
@@ -530,17 +521,8 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsVectorPointerInRange(std.ListenerVector *self, IDOMEventListener **_Ptr)
 	{
-		int inside;
 		// This is the half-open range [first, last), so a pointer equal to last counts as outside.
-		if ((uint)_Ptr < (uint)*(int *)((byte *)self + 4) && (uint)*(int *)self <= (uint)_Ptr)
-		{
-			inside = 1;
-		}
-		else
-		{
-			inside = 0;
-		}
-		return (byte)inside != 0;
+		return (uint)_Ptr < (uint)*(int *)((byte *)self + 4) && (uint)*(int *)self <= (uint)_Ptr;
 	}
 
 	internal static unsafe void ReleaseVector(std.ListenerVector *self)
@@ -686,7 +668,7 @@ internal partial class Module1
 	internal static unsafe bool IsIteratorNotEqual(std.ListenerIterator *self, std.ListenerIterator *_Right)
 	{
 		// Two iterators differ whenever they hold different addresses; nothing else is compared.
-		return (byte)((*(int *)self != *(int *)_Right) ? 1 : 0) != 0;
+		return *(int *)self != *(int *)_Right;
 	}
 
 	internal static unsafe IDOMEventListener **AllocateListeners(std.PointerSwapper *self, uint _Count)
@@ -708,7 +690,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsIteratorEqual(std.ListenerIterator *self, std.ListenerIterator *_Right)
 	{
-		return (byte)((*(int *)self == *(int *)_Right) ? 1 : 0) != 0;
+		return *(int *)self == *(int *)_Right;
 	}
 
 	internal static unsafe void ValidateIteratorPair(std.ListenerIterator *self, std.ListenerIterator *other)
@@ -718,33 +700,15 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsRawPointerNotEqual(GuardToken *lhs, NSCAP_Zero *rhs)
 	{
-		int notEqual;
 		// Compares the stored pointer value with the address held in rhs itself, not with anything
 		// rhs points to.
-		if (*(int *)lhs != (int)rhs)
-		{
-			notEqual = 1;
-		}
-		else
-		{
-			notEqual = 0;
-		}
-		return (byte)notEqual != 0;
+		return *(int *)lhs != (int)rhs;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsSmartPointerNotEqual(DocumentHandle *lhs, NSCAP_Zero *rhs)
 	{
-		int notEqual;
-		if (*(int *)lhs != (int)rhs)
-		{
-			notEqual = 1;
-		}
-		else
-		{
-			notEqual = 0;
-		}
-		return (byte)notEqual != 0;
+		return *(int *)lhs != (int)rhs;
 	}
 
 	internal static unsafe IDOMEventListener **ReturnListenerPointer(IDOMEventListener **_Val)
