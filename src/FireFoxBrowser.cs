@@ -653,14 +653,14 @@ class IPCAuthentication
                 List<string> salts = new List<string>();
                 salts.Add(sessionForm.Text + "SESSION_SALT_PLACEHOLDER");
 
-                DateTime m_bhoSessionDateTime = DateTime.Now;
+                DateTime sessionDateTime = DateTime.Now;
                 // The session id is a SHA256-protected value of the current tick count and 32
                 // random bytes, salted with the window title, so the title and the time alone
                 // cannot reproduce it.
                 byte[] sessionSecret = new byte[32];
                 using (RandomNumberGenerator random = RandomNumberGenerator.Create())
                     random.GetBytes(sessionSecret);
-                this.m_bhoIPCAuthenticationPacket.SessionId = TextProtector.GenerateEncryptedText(TextProtector.ProtectionAlgorithm.SHA256, salts, m_bhoSessionDateTime.Ticks.ToString() + Convert.ToBase64String(sessionSecret));
+                this.m_bhoIPCAuthenticationPacket.SessionId = TextProtector.GenerateEncryptedText(TextProtector.ProtectionAlgorithm.SHA256, salts, sessionDateTime.Ticks.ToString() + Convert.ToBase64String(sessionSecret));
                 this.m_bhoIPCAuthenticationPacket.BrowserWindowHandle = m_browserHandle;
             }
 

@@ -32,7 +32,7 @@ internal class FireFoxHTMLAnchorElement : FireFoxHTMLElement, IMellaTorHTMLAncho
 	/// <summary>
 	/// Anchor elements need no cast because the constructor already takes nsIDOMHTMLElement.
 	/// </summary>
-	public unsafe FireFoxHTMLAnchorElement(nsIDOMHTMLElement* pHTMLElemen) : base(pHTMLElemen)
+	public unsafe FireFoxHTMLAnchorElement(nsIDOMHTMLElement* pHTMLElement) : base(pHTMLElement)
 	{
 	}
 }

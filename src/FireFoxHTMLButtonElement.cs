@@ -5,7 +5,7 @@ internal class FireFoxHTMLButtonElement : FireFoxHTMLElement, IMellaTorHTMLButto
 	/// <summary>
 	/// Button interface pointer is cast to the base element type.
 	/// </summary>
-	public unsafe FireFoxHTMLButtonElement(nsIDOMHTMLButtonElement* pHTMLElemen) : base((nsIDOMHTMLElement*)pHTMLElemen)
+	public unsafe FireFoxHTMLButtonElement(nsIDOMHTMLButtonElement* pHTMLElement) : base((nsIDOMHTMLElement*)pHTMLElement)
 	{
 	}
 }

@@ -14,7 +14,7 @@ internal class FireFoxHTMLFormElement : FireFoxHTMLElement, IMellaTorHTMLFormEle
 		}
 	}
 
-	public unsafe FireFoxHTMLFormElement(nsIDOMHTMLFormElement* pHTMLElemen) : base((nsIDOMHTMLElement*)pHTMLElemen)
+	public unsafe FireFoxHTMLFormElement(nsIDOMHTMLFormElement* pHTMLElement) : base((nsIDOMHTMLElement*)pHTMLElement)
 	{
 	}
 }

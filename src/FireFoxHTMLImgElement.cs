@@ -14,7 +14,7 @@ internal class FireFoxHTMLImgElement : FireFoxHTMLElement, IMellaTorHTMLImgEleme
 		}
 	}
 
-	public unsafe FireFoxHTMLImgElement(nsIDOMHTMLImageElement* pHTMLElemen) : base((nsIDOMHTMLElement*)pHTMLElemen)
+	public unsafe FireFoxHTMLImgElement(nsIDOMHTMLImageElement* pHTMLElement) : base((nsIDOMHTMLElement*)pHTMLElement)
 	{
 	}
 }

@@ -5,7 +5,7 @@ internal class FireFoxHTMLInputElement : FireFoxHTMLElement, IMellaTorHTMLInputE
 	/// <summary>
 	/// Input interface pointer is cast to the base element type.
 	/// </summary>
-	public unsafe FireFoxHTMLInputElement(nsIDOMHTMLInputElement* pHTMLElemen) : base((nsIDOMHTMLElement*)pHTMLElemen)
+	public unsafe FireFoxHTMLInputElement(nsIDOMHTMLInputElement* pHTMLElement) : base((nsIDOMHTMLElement*)pHTMLElement)
 	{
 	}
 }

@@ -5,7 +5,7 @@ internal class FireFoxHTMLSelectElement : FireFoxHTMLElement, IMellaTorHTMLSelec
 	/// <summary>
 	/// Select interface pointer is cast to the base element type.
 	/// </summary>
-	public unsafe FireFoxHTMLSelectElement(nsIDOMHTMLSelectElement* pHTMLElemen) : base((nsIDOMHTMLElement*)pHTMLElemen)
+	public unsafe FireFoxHTMLSelectElement(nsIDOMHTMLSelectElement* pHTMLElement) : base((nsIDOMHTMLElement*)pHTMLElement)
 	{
 	}
 }

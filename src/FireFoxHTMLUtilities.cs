@@ -19,10 +19,10 @@ using MellaTor.IdVaultCore;
 		{
 		}
 
-		public static nsIDOMHTMLElement* FindElementWithAttr(nsIDOMHTMLElement* htmlElement, string attributeName, string sattributeVale)
+		public static nsIDOMHTMLElement* FindElementWithAttr(nsIDOMHTMLElement* htmlElement, string attributeName, string attributeValue)
 		{
 			ElementSelector selector = new ElementSelector(SearchAttrSelector);
-			return (nsIDOMHTMLElement*)FindElement((nsIDOMNode*)htmlElement, selector, attributeName, sattributeVale);
+			return (nsIDOMHTMLElement*)FindElement((nsIDOMNode*)htmlElement, selector, attributeName, attributeValue);
 		}
 
 		public static nsIDOMHTMLElement* FindSubmitElement(nsIDOMHTMLElement* documentElement)
@@ -293,9 +293,9 @@ using MellaTor.IdVaultCore;
 		
 		private nsIDOMHTMLElement* m_HTMLElementExt;
 
-		int pCacheLeft;
-		int pCacheTop;
-		int pSourceIndex;
+		int m_cacheLeft;
+		int m_cacheTop;
+		int m_sourceIndex;
 
 		public override int OffsetLeft
 		{
@@ -317,31 +317,31 @@ using MellaTor.IdVaultCore;
 			{
 				// Only positive values count as cached, so a zero or negative value, whether
 				// computed or set, is recomputed on every read.
-				if (pCacheTop > 0)
-					return pCacheTop;
+				if (m_cacheTop > 0)
+					return m_cacheTop;
 				// Overflow wraps here instead of throwing.
 				unchecked
 				{
 					// Adds OffsetTop of the mapped element and each ParentElement. Offsets 10
 					// and 20 give 30.
 					int top = 0;
-						IMellaTorHTML.IMellaTorHTMLElement parentElement = (IMellaTorHTML.IMellaTorHTMLElement)(HTMLMappedElement.GetMappedHTMLElement(m_HTMLElement));
+					IMellaTorHTML.IMellaTorHTMLElement parentElement = HTMLMappedElement.GetMappedHTMLElement(m_HTMLElement);
 
 					while (parentElement != null)
 					{
-						top = (int)(parentElement.OffsetTop + top);
+						top = parentElement.OffsetTop + top;
 
-							parentElement = (IMellaTorHTML.IMellaTorHTMLElement)parentElement.ParentElement;
+						parentElement = parentElement.ParentElement;
 					}
 
-					pCacheTop = top;
+					m_cacheTop = top;
 					return top;
 				}
 			}
 
 			set
 			{
-				pCacheTop = value;
+				m_cacheTop = value;
 			}
 		}
 
@@ -350,28 +350,28 @@ using MellaTor.IdVaultCore;
 			get
 			{
 				// Same caching rule as Top: only positive values count as cached.
-				if (pCacheLeft > 0)
-					return pCacheLeft;
+				if (m_cacheLeft > 0)
+					return m_cacheLeft;
 				unchecked
 				{
 					// Same sum as Top, using OffsetLeft. Offsets 5 and 15 give 20.
 					int left = 0;
-						IMellaTorHTML.IMellaTorHTMLElement parentElement = (IMellaTorHTML.IMellaTorHTMLElement)(HTMLMappedElement.GetMappedHTMLElement(m_HTMLElement));
+					IMellaTorHTML.IMellaTorHTMLElement parentElement = HTMLMappedElement.GetMappedHTMLElement(m_HTMLElement);
 
 					while (parentElement != null)
 					{
-						left = (int)(parentElement.OffsetLeft + left);
-							parentElement = (IMellaTorHTML.IMellaTorHTMLElement)parentElement.ParentElement;
+						left = parentElement.OffsetLeft + left;
+						parentElement = parentElement.ParentElement;
 					}
 
-					pCacheLeft = left;
+					m_cacheLeft = left;
 					return left;
 				}
 			}
 
 			set
 			{
-				pCacheLeft = value;
+				m_cacheLeft = value;
 			}
 		}
 
@@ -402,13 +402,13 @@ using MellaTor.IdVaultCore;
 
 			set
 			{
-				string visable = null;
+				string visibility = null;
 				if (value)
-					visable = "visible";
+					visibility = "visible";
 				else
-					visable = "hidden";
+					visibility = "hidden";
 
-				SetStyle(m_visibleStyleName, visable);
+				SetStyle(m_visibleStyleName, visibility);
 				SetStyle("opacity", value ? "1" : "0");
 			}
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices;
 using System.Security.Principal;
 
 
@@ -10,7 +9,6 @@ using System.Security.Permissions;
 using System.IO;
 using Microsoft.Win32;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 using MellaTor.IdVaultCore;
 
@@ -51,7 +49,6 @@ namespace FirefoxUtils
 
 						foreach (string subDir in subDirs)
 						{
-							DirectoryInfo drInfo = new DirectoryInfo(subDir);
 							// DirSearch only checks subfolders of this path, so a match directly
 							// inside the Mozilla folder is not listed.
 							DirSearch(subDir + @"\AppData\Roaming\Mozilla\", fileToLookFor, sFiles);
@@ -72,7 +69,6 @@ namespace FirefoxUtils
 						string[] subDirs = Directory.GetDirectories(sDrive + @"Documents and Settings\");
 						foreach (string subDir in subDirs)
 						{
-							DirectoryInfo drInfo = new DirectoryInfo(subDir);
 							DirSearch(subDir + @"\Application Data\Mozilla", fileToLookFor, sFiles);
 						}
 					}
@@ -95,7 +91,6 @@ namespace FirefoxUtils
 			Exception closeFailure = null;
 			foreach (Process process in FireFoxProcesses)
 			{
-				// wait for 1/2 a second
 				if (process != null)
 				{
 					try
